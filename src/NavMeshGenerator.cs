@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+/// <summary>
+/// Rebuilds a box of NavMesh centred on the player whenever the player strays more than
+/// resetDistance from where the last build was centred.
+/// </summary>
+public class NavMeshGenerator : MonoBehaviour
+{
+    public NavMeshSurface surface;
+    public Camera player;
+    public float radius = 100;
+    public float resetDistance = 70;
+
+    private Vector3 lastNavMeshPosition;
+    void Start()
+    {
+        lastNavMeshPosition = player.transform.position;
+        UpdateNavMesh();
+    }
+
+    void Update() 
+    {
+        if (Vector3.Distance(player.transform.position, lastNavMeshPosition) > resetDistance)
+        {
+            Debug.Log("Player has moved more than " + resetDistance +" units away from the last NavMesh origin.");
+            UpdateNavMesh();
+        }
+    }
+
+    void UpdateNavMesh() 
+    {
+        // Old data is removed first so each rebuild replaces the previous area rather than adding
+        // to it.
+        surface.RemoveData();
+        surface.center = player.transform.position;
+        // radius is used as the full box edge, so a radius of 100 covers 50 units each side of the
+        // player.
+        surface.size = new Vector3(radius, radius, radius);
+        surface.BuildNavMesh();
+
+        Debug.Log("NavMesh has been re-generated at " + transform.position);
+        // Recorded after the build so the next distance check measures from this build's centre.
+        lastNavMeshPosition = player.transform.position;
+    }
+
+    private void OnDrawGizmos()
+    {
+        Gizmos.color = Color.red;
+        Gizmos.DrawWireSphere(player.transform.position, radius);
+
+        Gizmos.color = Color.blue;
+        Gizmos.DrawWireSphere(lastNavMeshPosition, resetDistance);
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Rendering.Universal;
+
+
+/// <summary>
+/// ExecuteAlways makes this run in the editor too. Every frame, each listed feature is forced to
+/// its isEnabled flag.
+/// </summary>
+[ExecuteAlways]
+public class RenderFeatureToggler : MonoBehaviour
+{
+    [SerializeField] UniversalRenderPipelineAsset pipelineAsset;
+    [SerializeField] List<RenderFeatureToggle> renderFeatures = new List<RenderFeatureToggle>();
+
+    private void Update()
+    {
+        foreach (var feature in renderFeatures)
+        {
+            feature.feature.SetActive(feature.isEnabled);
+        }
+    }
+}
