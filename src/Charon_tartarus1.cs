@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -20,5 +21,15 @@ public class Charon_tartarus1 : MonoBehaviour
             StartCoroutine("Charon_sequence");
             done = true;
         }
+    }
+
+    /// <summary>
+    /// Switches the trigger off, then Charon greets the player and opens his travel map.
+    /// </summary>
+    IEnumerator Charon_sequence()
+    {
+        col.enabled = false;
+        yield return new WaitForSeconds(1f);
+        charon.Interact();
     }
 }

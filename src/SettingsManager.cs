@@ -87,6 +87,14 @@ public class SettingsManager : MonoBehaviour
         return default_value;
     }
 
+    /// <summary>
+    /// The active scheme as a binding index: 1 for the gamepad, 0 otherwise.
+    /// </summary>
+    public float CheckControllScheme()
+    {
+        return CheckControllScheme(1, 0);
+    }
+
     //debug
     void ShowRes()
     {

@@ -143,7 +143,7 @@ public class SpawnObject : MonoBehaviour
     /// Each name has one shared ParticleSystem, so a second call moves and restarts the effect
     /// already playing.
     /// </summary>
-    public void SpawnNoPoolParticle(string particleName, Vector3 pos, RaycastHit ray, bool useRay)
+    public void SpawnNoPoolParticle(string particleName, Vector3 pos, RaycastHit ray = default, bool useRay = false)
     {
         ParticleSystem part = noPoolParticles[particleName];
         if (!useRay)

@@ -10,6 +10,8 @@ using JetBrains.Annotations;
 /// </summary>
 public class UIElements : MonoBehaviour
 {
+    public enum crosshair_type { CROSSHAIR_HAND, CROSSHAIR_MAGIC }
+
     [SerializeField] public MenuStateMachine menuStateMachine;
 
     [SerializeField] public GameObject mainMenu;
@@ -77,5 +79,10 @@ public class UIElements : MonoBehaviour
     public void ChangeCrosshairImage(int crosshairArrayIndex)
     {
         crosshair.sprite = crosshairs[crosshairArrayIndex];
+    }
+
+    public void ChangeCrosshairImage(crosshair_type type)
+    {
+        ChangeCrosshairImage((int)type);
     }
 }

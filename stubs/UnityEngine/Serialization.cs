@@ -23,14 +23,16 @@ namespace UnityEngine
                 return allowCollection && IsSerializable(t.GetGenericArguments()[0], false);
             if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
             if (t.Assembly == StandIns && t.IsValueType) return true;
-            return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(IDictionary).IsAssignableFrom(t) && t.Namespace != "System.Collections.Generic";
+            return t.IsDefined(typeof(SerializableAttribute), false) && !IsSystem(t);
         }
+
+        static bool IsSystem(Type t) => t.Namespace != null && t.Namespace.StartsWith("System");
 
         /// <summary>Public or [SerializeField] instance fields of serializable types, base classes first.</summary>
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             var chain = new List<Type>();
-            for (Type t = type; t != null && t != typeof(object) && t.Assembly != StandIns; t = t.BaseType) chain.Insert(0, t);
+            for (Type t = type; t != null && t.Assembly != StandIns && !IsSystem(t); t = t.BaseType) chain.Insert(0, t);
             foreach (Type t in chain)
                 foreach (FieldInfo f in t.GetFields(Fields))
                     if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something a "Lighter" lights up.
+/// </summary>
+public interface ILightable
+{
+    void LightUp();
+}
