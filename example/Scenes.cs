@@ -39,10 +39,11 @@ public static partial class Game
             Obj("MainMenuLoader").AddComponent<MainMenuLoader>();
         });
         Host.RegisterScene(1, "Intro", Intro);
-        Host.RegisterScene(2, "Hades", () => PlayerScene(Hades));
-        Host.RegisterScene(3, "Forest", () => PlayerScene(Forest));
-        Host.RegisterScene(4, "Tartarus", () => PlayerScene(Tartarus));
-        Host.RegisterScene(5, "Marsh", () => PlayerScene(Marsh));
+        for (int i = 0; i < PlayerScenes.Length; i++)
+        {
+            string scene = PlayerScenes[i];
+            Host.RegisterScene(2 + i, scene, () => PlayerScene(() => World(scene)));
+        }
         Host.RegisterScene(9, "Credits", Credits);
     }
 
@@ -84,9 +85,21 @@ public static partial class Game
         return input;
     }
 
-    // The worlds of the player scenes; each area of the game adds its objects in its own file.
-    static void Hades() { }
-    static void Forest() { }
-    static void Tartarus() { }
-    static void Marsh() { }
+    /// <summary>The objects a player scene holds; each area of the game places its own, in its own file.</summary>
+    static void World(string scene)
+    {
+        StoryWorld(scene);
+        ItemsWorld(scene);
+        PlayerWorld(scene);
+        PuzzlesWorld(scene);
+        CreaturesWorld(scene);
+        AmbienceWorld(scene);
+    }
+
+    static partial void StoryWorld(string scene);
+    static partial void ItemsWorld(string scene);
+    static partial void PlayerWorld(string scene);
+    static partial void PuzzlesWorld(string scene);
+    static partial void CreaturesWorld(string scene);
+    static partial void AmbienceWorld(string scene);
 }

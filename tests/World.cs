@@ -1,0 +1,22 @@
+using System;
+using System.IO;
+using StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test gets a fresh world and data folder, launched as the example launches the game.
+/// </summary>
+public abstract class World : IDisposable
+{
+    protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected void Launch() => Game.Launch(Data);
+
+    public virtual void Dispose()
+    {
+        Assert.Empty(Host.Exceptions);
+        if (Directory.Exists(Data)) Directory.Delete(Data, true);
+    }
+}
