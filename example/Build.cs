@@ -59,9 +59,7 @@ public static partial class Game
     /// <summary>A control sits in a row of its own, as the settings panels hide whole rows.</summary>
     public static Slider Slider(GameObject parent, string name, UnityAction<float> onChange, float min = 0f, float max = 1f)
     {
-        var s = Obj(name, Obj(name + "Row", parent)).AddComponent<Slider>();
-        s.minValue = min;
-        s.maxValue = max;
+        var s = Add<Slider>(Obj(name, Obj(name + "Row", parent)), "m_MinValue", min, "m_MaxValue", max);
         if (onChange != null) s.onValueChanged.AddPersistentListener(onChange);
         return s;
     }

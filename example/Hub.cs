@@ -160,10 +160,7 @@ public static partial class Game
         Button newGame = Button(mainMenu, "NewGame", menus.NewGame);
         Button continueGame = Button(mainMenu, "Continue", menus.ContinueGame);
         for (int i = 0; i < panels.Length; i++)
-        {
-            int index = i;
-            Button(mainMenu, panels[i], null).onClick.AddPersistentListener(() => menus.SwitchMenuUI(index));
-        }
+            Button(mainMenu, panels[i]).onClick.AddPersistentListener(menus.SwitchMenuUI, i);
         Button(mainMenu, "Quit", menus.Exit);
         Button(pause, "Resume", menus.SwitchPauseMenu);
         Button(pause, "Restart", menus.RestartLevel);
@@ -255,12 +252,12 @@ public static partial class Game
             "texts", Enumerable.Range(0, 6).Select(i => (TMP_Text)Text(p[3], "MiscValue" + i)).ToArray());
         string[] miscSliders = { "Red", "Green", "Blue", "Alpha", "CrosshairSize", "HudSize" };
         Slider[] sliders = miscSliders.Select(n => Slider(p[3], n, null, 0, n.EndsWith("Size") ? 2 : 1)).ToArray();
-        sliders[0].onValueChanged.AddPersistentListener(v => misc.SetCrosshairRed(sliders[0]));
-        sliders[1].onValueChanged.AddPersistentListener(v => misc.SetCrosshairGreen(sliders[1]));
-        sliders[2].onValueChanged.AddPersistentListener(v => misc.SetCrosshairBlue(sliders[2]));
-        sliders[3].onValueChanged.AddPersistentListener(v => misc.SetCrosshairAlpha(sliders[3]));
-        sliders[4].onValueChanged.AddPersistentListener(v => misc.SetCrosshairSize(sliders[4]));
-        sliders[5].onValueChanged.AddPersistentListener(v => misc.SetHudSize(sliders[5]));
+        sliders[0].onValueChanged.AddPersistentListener(misc.SetCrosshairRed, sliders[0]);
+        sliders[1].onValueChanged.AddPersistentListener(misc.SetCrosshairGreen, sliders[1]);
+        sliders[2].onValueChanged.AddPersistentListener(misc.SetCrosshairBlue, sliders[2]);
+        sliders[3].onValueChanged.AddPersistentListener(misc.SetCrosshairAlpha, sliders[3]);
+        sliders[4].onValueChanged.AddPersistentListener(misc.SetCrosshairSize, sliders[4]);
+        sliders[5].onValueChanged.AddPersistentListener(misc.SetHudSize, sliders[5]);
         Host.Set(misc, "sliders", sliders);
         Button(p[3], "Save", misc.SaveMisc);
         Button(p[3], "Default", misc.DefaultMisc);
