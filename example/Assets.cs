@@ -14,6 +14,8 @@ using UnityEngine.Rendering.Universal;
 public static partial class Game
 {
     public static InputActionAsset Actions;
+    /// <summary>The project's action asset through the game's own wrapper.</summary>
+    public static PlayerControlls Controls;
     public static TheItem[] Items;
     public static Quest[] Quests;
     public static AudioMixer Mixer;
@@ -44,7 +46,8 @@ public static partial class Game
 
     static void MakeAssets()
     {
-        Actions = new PlayerControlls().asset;
+        Controls = new PlayerControlls();
+        Actions = Controls.asset;
 
         string[] itemNames = { "Door Key", "Potion", "Hermes Key", "Poppy" };
         Items = itemNames.Select((n, i) =>

@@ -47,10 +47,12 @@ public static partial class Game
     public static Image Image(GameObject parent, string name, bool active = true)
         => Obj(name, parent, active).AddComponent<Image>();
 
+    /// <summary>A button labelled with its name.</summary>
     public static Button Button(GameObject parent, string name, UnityAction onClick = null)
     {
         GameObject go = Obj(name, parent);
         go.AddComponent<Image>();
+        Text(go, "Label", name);
         var b = go.AddComponent<Button>();
         if (onClick != null) b.onClick.AddPersistentListener(onClick);
         return b;

@@ -24,10 +24,12 @@ public static partial class Game
         volume.profile = Profiles[0];
         Add<PostProcessingGraphics>(volumeObj, "volume", volume, "profiles", Profiles);
 
-        GameObject managers = Obj("Managers", hub);
+        // The canvas starts before the managers: the map board's first toggle resumes the game, and
+        // the game manager's main menu must come after it to free the cursor.
         GameObject canvasObj = Obj("Canvas", hub);
         GameObject audio = Obj("AudioManager", hub);
         GameObject save = Obj("DataPersistanceManager", hub);
+        GameObject managers = Obj("Managers", hub);
 
         // ---- canvas: HUD ----
         Canvas canvas = canvasObj.AddComponent<Canvas>();
@@ -93,7 +95,7 @@ public static partial class Game
         }
 
         // ---- menus ----
-        MenuStateMachine menus = MakeMenus(canvasObj, popup, managers, inventoryTab);
+        MenuStateMachine menus = MakeMenus(canvasObj, popup, inventoryTab);
         Set(ui, "menuStateMachine", menus, "mainMenu", menus.mainMenuUI);
 
         // ---- managers ----
@@ -102,8 +104,8 @@ public static partial class Game
         GameObject mainMenuCam = Obj("MainMenuCamera", hub, false);
         Add<GameManager>(managers,
             "ignorePlayerEnemy", (LayerMask)~((1 << PlayerLayer) | (1 << EnemyLayer)), "ignorePlayer", (LayerMask)~(1 << PlayerLayer),
-            "questPointer", QuestPointerPrefab(), "skipAction", InputActionReference.Create(Actions.FindAction("Player/Skip")),
-            "mapBoardAction", InputActionReference.Create(Actions.FindAction("UI/MapBoard")),
+            "questPointer", QuestPointerPrefab(), "skipAction", InputActionReference.Create(Controls.Player.Skip),
+            "mapBoardAction", InputActionReference.Create(Controls.UI.MapBoard),
             "mainMenuCam", mainMenuCam, "mainMenuCam_UI", Obj("UI", mainMenuCam).AddComponent<Camera>(),
             "menuCamAnim", mainMenuCam.AddComponent<Animator>());
         mainMenuCam.AddComponent<Camera>();
@@ -145,7 +147,7 @@ public static partial class Game
         for (int i = 0; i < values.Length; i += 2) Host.Set(c, (string)values[i], values[i + 1]);
     }
 
-    static MenuStateMachine MakeMenus(GameObject canvasObj, ConfirmationPopupMenu popup, GameObject managers, GameObject inventoryTab)
+    static MenuStateMachine MakeMenus(GameObject canvasObj, ConfirmationPopupMenu popup, GameObject inventoryTab)
     {
         GameObject menusObj = Obj("Menus", canvasObj);
         MenuStateMachine menus = menusObj.AddComponent<MenuStateMachine>();
@@ -170,7 +172,7 @@ public static partial class Game
         Set(menus, "menuOptionsUI", panelObjs, "gameMenuTabsUI", new[] { inventoryTab, journal },
             "pauseMenuUI", pause, "mainMenuUI", mainMenu, "consoleUI", console, "conf_PopupMenu", popup,
             "newGame_button", newGame, "continueGame_button", continueGame,
-            "continue_button_text", Text(continueGame.gameObject, "Text", "Continue"));
+            "continue_button_text", continueGame.transform.Find("Label").GetComponent<TextMeshProUGUI>());
         Add<Switch_FirstSelected>(mainMenu, "firstSelected_gameObject", continueGame.gameObject);
         Add<Switch_FirstSelected>(pause, "firstSelected_gameObject", pause.transform.Find("Resume").gameObject);
 

@@ -41,7 +41,7 @@ public static partial class Game
         GameObject handsModel = Obj("handremakeremakeremake", hands);
         Animator handsAnim = handsModel.AddComponent<Animator>();
         GameObject book = Obj("Book", handsModel);
-        Add<HandAnimationFunctions>(handsModel, "book_text_left", WorldText(book, "LeftPage"), "book_text_right", WorldText(book, "RightPage"));
+        Add<HandAnimationFunctions>(handsModel, "book_text_left", Text(book, "LeftPage"), "book_text_right", Text(book, "RightPage"));
         GameObject flashlight = Obj("Flashlight", hands);
         Add<Gun>(hands, "gunData", MagicData, "fpsCam", camera.transform, "anim", handsAnim,
             "fire_part", Particles(hands, "FireParticles"), "impact_part", Particles(hands, "ImpactParticles"),
@@ -79,7 +79,7 @@ public static partial class Game
     static Notifications ClimbHint(GameObject player)
     {
         Notifications hint = Add<Notifications>(Obj("ClimbHint", player), "text", "Press", "text2", "at a ledge to climb",
-            "action", UnityEngine.InputSystem.InputActionReference.Create(Actions.FindAction("Player/Jump")), "id", "climb-hint");
+            "action", UnityEngine.InputSystem.InputActionReference.Create(Controls.Player.Jump), "id", "climb-hint");
         hint.isGuide = true;
         hint.not = new Notification { text = "" };
         return hint;

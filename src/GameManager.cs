@@ -172,7 +172,7 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
             else
                 Cursor.lockState = CursorLockMode.None;
         }
-        if(affectWeaponMovement && !isMainMenu)
+        if(affectWeaponMovement && !isMainMenu && playerInScene)
         {
             MasterpieceSingletons.main.playerManager.weaponSway.enabled = on;
             MasterpieceSingletons.main.playerManager.gunBob.enabled = on;

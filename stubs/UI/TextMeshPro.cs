@@ -20,10 +20,14 @@ namespace TMPro
             {
                 if (m_text == value) return;
                 m_text = value;
-                if (gameObject.sceneData != null && gameObject.activeInHierarchy)
-                    Engine.Echo("text", ShortPath() + ": " + (value ?? "").Replace("\r", "").Replace("\n", "\\n"));
+                if (gameObject.sceneData != null && isActiveAndEnabled) Echo();
             }
         }
+
+        /// <summary>A text coming into view is seen as well.</summary>
+        void OnEnable() { if (!string.IsNullOrEmpty(m_text)) Echo(); }
+
+        void Echo() => Engine.Echo("text", ShortPath() + ": " + (m_text ?? "").Replace("\r", "").Replace("\n", "\\n"));
 
         string ShortPath() => transform.parent != null ? transform.parent.name + "/" + name : name;
     }
