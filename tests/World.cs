@@ -14,6 +14,16 @@ public abstract class World : IDisposable
 
     protected void Launch() => Game.Launch(Data);
 
+    /// <summary>Launches and starts a new game from the main menu, as a player would.</summary>
+    protected void NewGame()
+    {
+        Launch();
+        Host.Click(Find("MainMenu/NewGame"));
+        Host.RunFrames(5);
+    }
+
+    protected static UnityEngine.GameObject Find(string path) => Commands.Find(path);
+
     public virtual void Dispose()
     {
         Assert.Empty(Host.Exceptions);
