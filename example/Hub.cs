@@ -137,7 +137,7 @@ public static partial class Game
         Add<MusicManager>(audio, "asss", music, "sceneMusic", new[] { "MainMenu", "Default", "Forest", "Hades", "Tartarus" }
             .Select(n => new SceneMusic { name = n, clips = new[] { new MusicClip { clip = Clip(n + " theme", 60), volume = 0.8f } } }).ToArray());
 
-        Add<DataPersistanceManager>(save, "fileName", "data.game", "initializeDataIfNull", true);
+        Add<DataPersistanceManager>(save, "fileName", "data.game");
         return hub;
     }
 
@@ -161,8 +161,12 @@ public static partial class Game
 
         Button newGame = Button(mainMenu, "NewGame", menus.NewGame);
         Button continueGame = Button(mainMenu, "Continue", menus.ContinueGame);
+        // Both menus open the option panels; the pause menu has all but the credits.
         for (int i = 0; i < panels.Length; i++)
+        {
             Button(mainMenu, panels[i]).onClick.AddPersistentListener(menus.SwitchMenuUI, i);
+            if (i < 7) Button(pause, panels[i]).onClick.AddPersistentListener(menus.SwitchMenuUI, i);
+        }
         Button(mainMenu, "Quit", menus.Exit);
         Button(pause, "Resume", menus.SwitchPauseMenu);
         Button(pause, "Restart", menus.RestartLevel);

@@ -94,6 +94,7 @@ public static partial class Game
         PuzzlesWorld(scene);
         CreaturesWorld(scene);
         AmbienceWorld(scene);
+        SavesWorld(scene);
     }
 
     static partial void StoryWorld(string scene);
@@ -102,4 +103,5 @@ public static partial class Game
     static partial void PuzzlesWorld(string scene);
     static partial void CreaturesWorld(string scene);
     static partial void AmbienceWorld(string scene);
+    static partial void SavesWorld(string scene);
 }

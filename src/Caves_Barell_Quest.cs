@@ -20,11 +20,10 @@ public class Caves_Barell_Quest : MonoBehaviour, IDataPersistance
     [SerializeField] GameObject sequence_charon2;
     [SerializeField] Charon charon;
 
-    string id;
+    [SerializeField] string id;
     [ContextMenu("Generate guid for id")]
     private void GenerateGuid()
     {
-        // id is not serialized, so a value generated here is lost unless set elsewhere.
         id = System.Guid.NewGuid().ToString();
     }
 

@@ -394,8 +394,10 @@ public class DataPersistanceManager : MonoBehaviour, IInputBinds {
 
         selectedProfileId = temp.currently_selected_gd;
 
-        // Going to the main menu skips loading any game data.
+        // Going to the main menu only reads the selected profile's data, so that Continue knows it
+        // is there; nothing is pushed to the scene.
         if (temp.setMainMenu) {
+            this.gameData = dataHandler.Load(selectedProfileId);
             MasterpieceSingletons.main.gameManager.SetMainMenu();
             return;
         }

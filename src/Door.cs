@@ -5,7 +5,7 @@ using NaughtyAttributes;
 /// <summary>
 /// Door that opens on interaction, may need a key item, can close itself and can advance a quest.
 /// </summary>
-public class Door : MonoBehaviour, IInteractable
+public class Door : MonoBehaviour, IInteractable, IDataPersistance
 {
     private bool closed = true;
     [SerializeField] private bool bigDoor;

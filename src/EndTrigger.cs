@@ -97,7 +97,7 @@ public class EndTrigger : MonoBehaviour, IDataPersistance
         if (data.sequencesStarted.Contains(id))
         {
             this.gameObject.SetActive(false);
-            done = false;
+            done = true;
         }
 
     }

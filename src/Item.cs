@@ -52,6 +52,7 @@ public class Item : MonoBehaviour, IInteractable, IDataPersistance
         if (data.coinsCollected.Contains(id))
         {
             transform.parent.gameObject.SetActive(false);
+            collected = true;
         }
     }
 

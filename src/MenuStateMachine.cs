@@ -74,6 +74,8 @@ public class MenuStateMachine : MonoBehaviour, IDataPersistance, IInputBinds
 
     public void NewGame()
     {
+        // No profile is selected, so the new scene loads no save and starts from the new-game state.
+        MasterpieceSingletons.main.dataPersistanceManager.ChangeSelectedProfileId(null);
         MasterpieceSingletons.main.gameManager.LoadScene("Forest", true);
     }
 

@@ -47,7 +47,7 @@ public class Sequence : MonoBehaviour, IDataPersistance
         {
             // A sequence already started in the save is hidden, so its trigger can't fire again.
             this.gameObject.SetActive(false);
-            started = false;
+            started = true;
         }
     }
 

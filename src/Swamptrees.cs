@@ -5,7 +5,7 @@ using NaughtyAttributes;
 /// <summary>
 /// Swamp tree that withers or revives by spell and can burn until liquid hits it.
 /// </summary>
-public class SwampTrees : MonoBehaviour, IMagical
+public class SwampTrees : MonoBehaviour, IMagical, IDataPersistance
 {
 
     [SerializeField] private Animator anim;

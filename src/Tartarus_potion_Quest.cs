@@ -6,13 +6,13 @@ using UnityEngine;
 /// Plays the second ferryman scene the first time any collider enters while the player holds item
 /// 1.
 /// </summary>
-public class Tartarus_potion_Quest : MonoBehaviour
+public class Tartarus_potion_Quest : MonoBehaviour, IDataPersistance
 {
  private bool done;
  
  [SerializeField] private GameObject sequence_charon2;
 
- private string id;
+ [SerializeField] private string id;
 
  [ContextMenu("Generate guid for id")]
  private void GenerateGuid()
