@@ -73,7 +73,7 @@ public class Door : MonoBehaviour, IInteractable
             }
         }
 
-        // Passes closed as open, so a closed door opens; an open door ignores this, see Door_Use.
+        // Passes closed as open, so a closed door opens and an open door closes.
         Door_Use(closed);
     }
 
@@ -86,9 +86,7 @@ public class Door : MonoBehaviour, IInteractable
 
             if (timer <= 0)
             {
-                // !closed is true here, so this reaches the one-time-close check and returns
-                // without closing.
-                Door_Use(!closed);
+                Door_Use(false);
             }
         }
     }
