@@ -488,8 +488,8 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
     }
     /// <summary>
     /// Unknown quest names are ignored. setObjective jumps to objectiveIndex, otherwise progress
-    /// goes forward by one. Once past the last objective the pointer is destroyed and the quest
-    /// stays listed as finished.
+    /// goes forward by one. Once past the last objective its pointer, if any, is destroyed and
+    /// the quest stays listed as finished.
     /// </summary>
     public void QuestNextStep(string questName, int objectiveIndex = 0, bool setObjective = false)
     {
@@ -506,10 +506,8 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
 
         if (q.progress >= q.objectives.Length)
         {
-            // The indexer throws if this quest never got a pointer.
-            var pointer = questPointers[q];
-            questPointers.Remove(q);
-            Destroy(pointer.gameObject);
+            if (questPointers.Remove(q, out var pointer))
+                Destroy(pointer.gameObject);
             BriefNotification(q.title + " COMPLETED!", 5);
             return;
         }
