@@ -182,7 +182,7 @@ public class StoryTests : World
         Assert.Equal("Find three coins in the marsh", objective.text);
 
         Use(0);
-        Assert.True(Find("GateDoor").GetComponent<Animator>().GetBool("open"));
+        Assert.True(Find("QuestGate").GetComponent<Animator>().GetBool("open"));
         Assert.Equal("Bring them to the ferryman", objective.text);
 
         Host.RunSeconds(6);

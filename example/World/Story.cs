@@ -154,7 +154,7 @@ public static partial class Game
             "another_sequence3", Talk(story, "CoinTalk3", Line("The potion! You are ready.", HermesBlue)),
             "id1", "coin-talk-1", "id2", "coin-talk-2", "id3", "coin-talk-3");
 
-        GameObject gate = StoryThing(story, "GateDoor", 0);
+        GameObject gate = StoryThing(story, "QuestGate", 0);
         Add<Door>(gate, "anim", gate.AddComponent<Animator>(), "questProgress_open", true,
             "questScript", Add<QuestStepOnOpen>(gate, "questName", "Collect the coins"), "id", "gate-door");
         Add<Sequence_Interact>(StoryThing(story, "Hermit", 2), "id", "hermit", "nots", new[]
