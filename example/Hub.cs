@@ -126,6 +126,7 @@ public static partial class Game
         SettingsManager settings = Add<SettingsManager>(managers, "playerInput", playerInput, "mixer", Mixer,
             "gVolume", volume, "renderFeatures", RenderFeatures, "urp_asset", Pipeline);
         MakeSettingsPanels(menus, settings);
+        UISounds(canvasObj, menus);
 
         // ---- audio ----
         AudioSource music = audio.AddComponent<AudioSource>();

@@ -23,10 +23,13 @@ public class DayNightCycle : MonoBehaviour
     [Header("Time passing")]
     private float currentTime;
     public float timeAdjuster;
+    // The sun's placed angles: y and z stay while x follows the time.
+    private Vector3 sunAngles;
     public TextMeshProUGUI clockText;
 
     void Start()
     {
+        sunAngles = sun.transform.eulerAngles;
         StartCoroutine(Timer());
         // timeAdjuster shifts the clock in minutes. It is added after the coroutine's first pass,
         // so the first frame shows the clock without the shift.
@@ -75,7 +78,7 @@ public class DayNightCycle : MonoBehaviour
         // Dividing by 54 gives one full turn over 24 hours: -90 at midnight, 90 at noon, 270 at
         // 24:00.
         float rot = Mathf.Lerp(-90, 720, timeOfDay / 54);
-        sun.transform.rotation = Quaternion.Euler(rot,sun.transform.rotation.y, sun.transform.rotation.z);
+        sun.transform.rotation = Quaternion.Euler(rot, sunAngles.y, sunAngles.z);
     }
 
     private void UpdateLighting()

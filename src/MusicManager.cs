@@ -61,11 +61,12 @@ public class MusicManager : MonoBehaviour
 
     IEnumerator FadeOut(SceneMusic music, bool stopPlaying = false)
     {
-        // The fade out takes about 5 seconds of frame time before FadeIn starts.
+        // The fade out takes about 5 seconds of frame time before FadeIn starts; the lerp's step
+        // grows from 0 to 1 over them.
         float progress = 5;
         while (progress >= 0)
         {
-            asss.volume = Mathf.Lerp(asss.volume, 0, progress);
+            asss.volume = Mathf.Lerp(asss.volume, 0, 1 - progress / 5);
             progress -= Time.deltaTime;
             yield return null;
 
@@ -83,7 +84,9 @@ public class MusicManager : MonoBehaviour
 
     public void FadeOutStopMusic()
     {
-        // Null music is allowed here because stopPlaying skips FadeIn.
+        // Null music is allowed here because stopPlaying skips FadeIn. Ends any fade and the
+        // playlist chain first, so no next song comes back at full volume.
+        StopAllCoroutines();
         StartCoroutine(FadeOut(null, true));
     }
 
@@ -126,7 +129,9 @@ public class MusicManager : MonoBehaviour
         }
 
         asss.clip = song.clip;
-        asss.volume = song.volume;
+        // A song handed over by FadeIn keeps the silence the fade out left; FadeIn raises it.
+        if (songg == null)
+            asss.volume = song.volume;
         asss.Play();
         // Each clip chains a fresh coroutine with a new random pick. Only StopAllCoroutines ends
         // the chain.
