@@ -31,7 +31,9 @@ public class Cerberus : MonoBehaviour, IDataPersistance
     // Start is called before the first frame update
     void Start() 
     {
-        currentState = cerberus_walk_state;
+        // A state loaded from the save (LoadData runs before Start) is kept; without one it walks.
+        if (currentState == null)
+            currentState = cerberus_walk_state;
         breatheAs.Play();
 
         player = MasterpieceSingletons.main.playerManager.player.transform;
@@ -83,7 +85,7 @@ public class Cerberus : MonoBehaviour, IDataPersistance
 
     public void LoadData(GameData data)
     {
-        // Loading replaces the state without calling EnterState.
+        // Loading replaces the state without calling EnterState; Start enters it.
         currentState = data.current_Cerberus_State;
     }
 

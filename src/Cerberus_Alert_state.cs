@@ -4,6 +4,7 @@ using UnityEngine.AI;
 /// <summary>
 /// Runs back to the guard position at double speed, then sits there turning to face the player.
 /// </summary>
+[System.Serializable]
 public class Cerberus_Alert_state : CerberusState
 {
     bool done;

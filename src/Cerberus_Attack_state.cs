@@ -4,6 +4,7 @@ using UnityEngine.AI;
 /// <summary>
 /// Barks and faces the player until the player is more than 8 units away, then returns to alert.
 /// </summary>
+[System.Serializable]
 public class Cerberus_Attack_state : CerberusState
 {
     float cooldown;

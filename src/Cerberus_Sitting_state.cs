@@ -5,6 +5,7 @@ using UnityEngine.AI;
 /// Sits for a random 10 to 24 whole seconds, then walks again; the player entering the trigger
 /// interrupts it.
 /// </summary>
+[System.Serializable]
 public class Cerberus_Sitting_state : CerberusState
 {
     float cooldown;

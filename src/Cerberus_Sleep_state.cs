@@ -4,6 +4,7 @@ using UnityEngine.AI;
 /// <summary>
 /// Final state: no update or trigger handling, so nothing here leads out of sleep.
 /// </summary>
+[System.Serializable]
 public class Cerberus_Sleep_state : CerberusState
 {
     public override void EnterState(Cerberus cerb, NavMeshAgent agent, Transform target, Transform transform, Animator anim, GameObject barkObj, AudioSource breatheAs)

@@ -4,6 +4,7 @@ using UnityEngine.AI;
 /// <summary>
 /// Wanders to a random nearby NavMesh point and sits when it gets there.
 /// </summary>
+[System.Serializable]
 public class Cerberus_Walking_state : CerberusState
 {
     public override void EnterState(Cerberus cerb, NavMeshAgent agent, Transform target, Transform transform, Animator anim, GameObject barkObj, AudioSource breatheAs)

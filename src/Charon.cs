@@ -119,9 +119,10 @@ public class Charon : MonoBehaviour, IInteractable, IDataPersistance
         mapGameObject.SetActive(false);
         // 1 to 3 choose a swim animation; 4 is excluded by integer Random.Range.
         lodAnim.SetInteger("swim", Random.Range(1, 4));
-        // The scene loads after a fixed 7 seconds regardless of animation length.
+        // The scene loads after a fixed 7 seconds regardless of animation length. It is a map
+        // change: the auto-save carries fastTraveling to the destination's boat spot.
         yield return new WaitForSeconds(7);
-        MasterpieceSingletons.main.gameManager.LoadScene(sceneTravelName);
+        MasterpieceSingletons.main.gameManager.LoadScene(sceneTravelName, false);
     }
     public void LoadData(GameData data)
     {

@@ -73,7 +73,7 @@ public class GameData
 
     public SerialyzableDictionary<string, SerializableTransform> movableObjects;
 
-    public CerberusState current_Cerberus_State;
+    [SerializeReference] public CerberusState current_Cerberus_State;
 
     public List<string> questTriggers_added;
 

@@ -59,13 +59,13 @@ public class Phoenix : MonoBehaviour,IDataPersistance
                 if (cooldown > 0)
                 {
                     cooldown -= Time.deltaTime;
-                    // Arrival is checked only on the frame the one-second cooldown runs out, and
-                    // needs an exact position match.
-                    if (cooldown <= 0 && moveObj.transform.position == dest)
-                    {
-                        moving = false;
-                        onPoint = true;
-                    }
+                }
+                // Arrival is checked on every frame once the one-second cooldown has run out, and
+                // counts within a unit of the target.
+                else if (Vector3.Distance(moveObj.transform.position, dest) < 1)
+                {
+                    moving = false;
+                    onPoint = true;
                 }
 
             }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.JsonUtility and PlayerPrefs. JsonUtility keeps the engine's rules
-// (public and [SerializeField] fields of [Serializable] types; no properties, no dictionaries;
-// ISerializationCallbackReceiver called) and hands the JSON text itself to Newtonsoft.Json.
+// (public and [SerializeField] fields of [Serializable] types, [SerializeReference] fields with
+// their value's class; no properties, no dictionaries; ISerializationCallbackReceiver called) and
+// hands the JSON text itself to Newtonsoft.Json.
 // PlayerPrefs are kept in a JSON file under Application.persistentDataPath.
 using System;
 using System.Collections;
@@ -52,8 +53,29 @@ namespace UnityEngine
             value ??= Serialization.New(type);
             (value as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             var obj = new JObject();
-            foreach (FieldInfo f in Fields(type)) obj[f.Name] = Write(f.GetValue(value), f.FieldType);
+            foreach (FieldInfo f in Fields(type))
+                obj[f.Name] = Serialization.IsReference(f) ? WriteReference(f.GetValue(value)) : Write(f.GetValue(value), f.FieldType);
             return obj;
+        }
+
+        /// <summary>A [SerializeReference] value with its class, or null (a value whose class is not [Serializable] is not kept).</summary>
+        static JToken WriteReference(object value)
+        {
+            Type t = value?.GetType();
+            if (t == null || !Serialization.IsSerializable(t) || typeof(Object).IsAssignableFrom(t)) return JValue.CreateNull();
+            return new JObject
+            {
+                ["type"] = new JObject { ["class"] = t.Name, ["ns"] = t.Namespace ?? "", ["asm"] = t.Assembly.GetName().Name },
+                ["data"] = Write(value, t),
+            };
+        }
+
+        static object ReadReference(JToken token)
+        {
+            if (!(token is JObject json) || !(json["type"] is JObject t)) return null;
+            string ns = (string)t["ns"];
+            Type type = Assembly.Load((string)t["asm"]).GetType(string.IsNullOrEmpty(ns) ? (string)t["class"] : ns + "." + t["class"]);
+            return type == null ? null : Read(json["data"], type, null);
         }
 
         static object Read(JToken token, Type type, object target)
@@ -82,7 +104,8 @@ namespace UnityEngine
             object value = target ?? Serialization.New(type);
             if (token is JObject json)
                 foreach (FieldInfo f in Fields(type))
-                    if (json.TryGetValue(f.Name, out JToken t)) f.SetValue(value, Read(t, f.FieldType, null));
+                    if (json.TryGetValue(f.Name, out JToken t))
+                        f.SetValue(value, Serialization.IsReference(f) ? ReadReference(t) : Read(t, f.FieldType, null));
             (value as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return value;
         }

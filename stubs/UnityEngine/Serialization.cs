@@ -28,17 +28,21 @@ namespace UnityEngine
 
         static bool IsSystem(Type t) => t.Namespace != null && t.Namespace.StartsWith("System");
 
-        /// <summary>Public or [SerializeField] instance fields of serializable types, base classes first.</summary>
+        /// <summary>Public or [SerializeField] instance fields of serializable types and [SerializeReference] fields, base classes first.</summary>
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             var chain = new List<Type>();
             for (Type t = type; t != null && t.Assembly != StandIns && !IsSystem(t); t = t.BaseType) chain.Insert(0, t);
             foreach (Type t in chain)
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
-                        && IsSerializable(f.FieldType))
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (IsReference(f)
+                        || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType)))
                         yield return f;
         }
+
+        /// <summary>A [SerializeReference] field: it keeps its value's own class (any [Serializable] class), so its type may be abstract.</summary>
+        internal static bool IsReference(FieldInfo f)
+            => f.IsDefined(typeof(SerializeReference), false) && !f.FieldType.IsValueType && !typeof(Object).IsAssignableFrom(f.FieldType);
 
         /// <summary>Every field of the stand-in's own types below the given base, runtime-only ones left out.</summary>
         static IEnumerable<FieldInfo> StandInFields(Type type, Type stopAt)
