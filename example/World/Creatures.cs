@@ -11,7 +11,7 @@ using UnityEngine.AI;
 public static partial class Game
 {
     public static readonly Vector3 DockAt = new Vector3(-20, 0, 0), CerberusAt = new Vector3(40, 0, 40),
-        PhoenixAt = new Vector3(30, 3, -20), EndingAt = new Vector3(30, 0, 30), BatAt = new Vector3(30, 0, 0);
+        PhoenixAt = new Vector3(30, 3, -20), EndingAt = new Vector3(-30, 0, 40), BatAt = new Vector3(30, 0, 0);
 
     /// <summary>The travel map's markers, left to right: destination, coins to unlock, released.</summary>
     public static readonly (string scene, int coins, bool released)[] Destinations =

@@ -13,7 +13,7 @@ public static partial class Game
 {
     /// <summary>Where the player stands to use the gate, the letter and the hermit, in that order along x.</summary>
     public static readonly Color HermesBlue = new Color(0.4f, 0.8f, 1f);
-    public static readonly Vector3[] StoryStops = { new Vector3(-20, 0, 0), new Vector3(-24, 0, 0), new Vector3(-28, 0, 0) };
+    public static readonly Vector3[] StoryStops = { new Vector3(-50, 0, 0), new Vector3(-54, 0, 0), new Vector3(-58, 0, 0) };
 
     static partial void StoryWorld(string scene)
     {
@@ -117,9 +117,9 @@ public static partial class Game
     {
         GameObject ferryman = Obj("CaveFerryman", story, new Vector3(-40, 0, 10));
         Box(ferryman, new Vector3(1, 2, 1));
-        GameObject ferryPos = Obj("FerryPos", ferryman, new Vector3(0, 0, -2));
-        Charon charon = Add<Charon>(ferryman, "anim", ferryman.AddComponent<Animator>(), "mapGameObject", Obj("TravelMap", ferryman, false),
-            "boatObj", Obj("Boat", ferryman), "playerBoatPos", ferryPos.transform, "lodAnim", Obj("Lod", ferryman).AddComponent<Animator>(),
+        GameObject ferryPos = Obj("CaveFerryPos", ferryman, new Vector3(0, 0, -2));
+        Charon charon = Add<Charon>(ferryman, "anim", ferryman.AddComponent<Animator>(), "mapGameObject", Obj("CaveTravelMap", ferryman, false),
+            "boatObj", Obj("CaveBoat", ferryman), "playerBoatPos", ferryPos.transform, "lodAnim", Obj("CaveLod", ferryman).AddComponent<Animator>(),
             "playerPos", ferryPos.transform,
             "travel_quotes", new[] { Line("Where to, soul?", Color.white) }, "no_travel_quotes", new[] { Line("Suit yourself.", Color.white) },
             "same_scene_quotes", new[] { Line("We are already here.", Color.white) });
