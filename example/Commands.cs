@@ -13,6 +13,9 @@ using UnityEngine;
 ///   collide A B                     particle A B
 ///   event Object Method [arg]       an animation event
 ///   click Path   hover Path   unhover Path
+///   set Path VALUE                  a slider dragged to a value, or a dropdown's option picked
+///   rebind Map/Action INDEX CONTROL|cancel   the rebind screen: one binding takes a control path
+///   load INDEX                      the engine loads a build scene at once (as on launch)
 ///   frames N     wait SECONDS       scene       quit
 /// </summary>
 public static class Commands
@@ -49,6 +52,9 @@ public static class Commands
             case "click": Host.Click(Find(w[1])); break;
             case "hover": Host.PointerEnter(Find(w[1])); break;
             case "unhover": Host.PointerExit(Find(w[1])); break;
+            case "set": SetValue(Find(w[1]), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+            case "rebind": Rebind(w[1], int.Parse(w[2]), w[3]); break;
+            case "load": Host.LoadScene(int.Parse(w[1])); break;
             case "frames": Host.RunFrames(int.Parse(w[1])); return true;
             case "wait": Host.RunSeconds(float.Parse(w[1], CultureInfo.InvariantCulture)); return true;
             case "scene": output.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); return true;
@@ -67,6 +73,21 @@ public static class Commands
 
     static object Arg(string s)
         => int.TryParse(s, out int i) ? i : float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)s;
+
+    static void SetValue(GameObject go, float value)
+    {
+        if (go.GetComponent<UnityEngine.UI.Slider>() is UnityEngine.UI.Slider slider) slider.value = value;
+        else go.GetComponent<TMPro.TMP_Dropdown>().value = (int)value;
+    }
+
+    /// <summary>What the rebind screen (an outside package) does: an interactive rebind of one binding on the
+    /// PlayerInput's asset, which the control the player presses ("&lt;Keyboard&gt;/k") completes, or "cancel" cancels.</summary>
+    public static void Rebind(string action, int binding, string control)
+    {
+        MasterpieceSingletons.main.settingsManager.playerInput.actions.FindActionMap(action.Split('/')[0], true)
+            .FindAction(action.Split('/')[1], true).PerformInteractiveRebinding(binding).Start();
+        if (control == "cancel") Host.CancelRebind(); else Host.CompleteRebind(control);
+    }
 
     /// <summary>An object by name or by a path of names ("Canvas/PauseMenu/Restart"), active ones first.</summary>
     public static GameObject Find(string path)

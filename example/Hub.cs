@@ -27,6 +27,7 @@ public static partial class Game
         // The canvas starts before the managers: the map board's first toggle resumes the game, and
         // the game manager's main menu must come after it to free the cursor.
         GameObject canvasObj = Obj("Canvas", hub);
+        Obj("EventSystem", hub).AddComponent<UnityEngine.EventSystems.EventSystem>();
         GameObject audio = Obj("AudioManager", hub);
         GameObject save = Obj("DataPersistanceManager", hub);
         GameObject managers = Obj("Managers", hub);
@@ -252,8 +253,9 @@ public static partial class Game
 
         MiscellaneousSettings misc = p[3].AddComponent<MiscellaneousSettings>();
         Image crosshairShow = Image(p[3], "CrosshairPreview");
-        Set(misc, "crosshair", crosshairShow, "crosshairShow", crosshairShow,
-            "hud", null, "toggles", new[] { Toggle(p[3], "AutoCrosshair", misc.SetcustomCrosshair) },
+        UIElements ui = menus.GetComponentInParent<UIElements>();
+        Set(misc, "crosshair", ui.crosshair, "crosshairShow", crosshairShow,
+            "hud", ui.hud, "toggles", new[] { Toggle(p[3], "AutoCrosshair", misc.SetcustomCrosshair) },
             "dropdowns", new[] { Dropdown(p[3], "Crosshair", misc.SetCrosshair, "Hand", "Magic", "Dot") },
             "texts", Enumerable.Range(0, 6).Select(i => (TMP_Text)Text(p[3], "MiscValue" + i)).ToArray());
         string[] miscSliders = { "Red", "Green", "Blue", "Alpha", "CrosshairSize", "HudSize" };

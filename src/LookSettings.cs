@@ -63,12 +63,9 @@ public class LookSettings : MonoBehaviour
     {
         SettingsData sData = MasterpieceSingletons.main.settingsManager.sd_dummy;
 
-        if (matchSen != null)
+        if (matchSen != null && matchSen.isOn == true)
         {
-            if (matchSen.isOn == true)
-            {
-                lookTexts[0].text = sData.mouseSensX.ToString("f0");
-            }
+            lookTexts[0].text = sData.mouseSensX.ToString("f0");
         }
 
         else if (lookTexts != null)
