@@ -100,6 +100,40 @@ public class SaveTests : World
         Assert.Equal(30f, Host.Get<float>(MasterpieceSingletons.main.playerManager.playerLook, "yRotation"));
     }
 
+    static void QuickSaveAndLoad()
+    {
+        Host.Press("System/Quicksave");
+        Host.RunFrames(2);
+        Host.Press("System/Quickload");
+        Host.RunFrames(3);
+    }
+
+    [Fact]
+    public void DonePartsStayDoneThroughRepeatedSavesAndLoads()
+    {
+        NewGame();
+        GameObject player = MasterpieceSingletons.main.playerManager.player;
+        MasterpieceSingletons.main.playerManager.playerLook.RotateCamera(0, Game.CoinHeading);
+        Host.Press("Player/HoldObject");
+        MasterpieceSingletons.main.playerManager.playerLook.RotateCamera(0, Game.HermesHeading);
+        Host.Frame();
+        Host.Press("Player/HoldObject");
+        Host.TriggerEnter(player, Find("Arrival"));
+        Host.TriggerEnter(player, Find("RiverNotice"));
+        Host.Frame();
+
+        QuickSaveAndLoad();
+        QuickSaveAndLoad();
+
+        Assert.Equal(1, Inventory.coins);
+        Assert.False(Find("ForestCoin").activeInHierarchy);
+        Assert.False(Find("HermesDoor").GetComponent<Door>().locked);
+        Assert.False(Find("Arrival").activeSelf);
+        Assert.True(Find("RiverNotice").GetComponent<Notifications>().hit);
+        GameData saved = JsonUtility.FromJson<GameData>(File.ReadAllText(SaveFile("Quick-Save")));
+        Assert.Contains("arrival", saved.sequencesStarted);
+    }
+
     [Fact]
     public void LoadingAProfileWithoutDataChangesNothing()
     {
