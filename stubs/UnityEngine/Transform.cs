@@ -121,9 +121,14 @@ namespace UnityEngine
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
-            yield return this;
-            foreach (Transform c in children.ToArray())
-                foreach (Transform d in c.SelfAndDescendants()) yield return d;
+            var stack = new Stack<Transform>();
+            stack.Push(this);
+            while (stack.Count > 0)
+            {
+                Transform t = stack.Pop();
+                yield return t;
+                for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
+            }
         }
 
         /// <summary>Swaps this transform for another kind (a RectTransform) keeping its place and values.</summary>
