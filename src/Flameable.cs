@@ -28,7 +28,10 @@ public class Flameable : MonoBehaviour, IDataPersistance
         id = System.Guid.NewGuid().ToString();
     }
 
-    private void Start() 
+    /// <summary>
+    /// Awake, as LoadData can relight the fire before Start.
+    /// </summary>
+    private void Awake() 
     {
         damageable = GetComponent<IDamageable>();
         fullDuration = duration;
@@ -59,10 +62,10 @@ public class Flameable : MonoBehaviour, IDataPersistance
 
     public IEnumerator Burning() 
     {
-        // Each new burn restarts from the full time captured in Start, not from whatever was left.
+        // Each new burn restarts from the full time captured in Awake, not from whatever was left.
         duration = fullDuration;
 
-        // Index 1 marks a plant; it is dried and burned down before the fire shows.
+        // Index 1 marks a plant or swamp tree; it is dried and burned down before the fire shows.
         if (burnableIndex == 1)
         {
             Plants plant = GetComponent<Plants>();
@@ -71,6 +74,7 @@ public class Flameable : MonoBehaviour, IDataPersistance
                 plant.fireaspect = true;
             }
             plant?.BurnDown();
+            GetComponent<SwampTrees>()?.BurnDown();
         }
 
         SpawnFire();

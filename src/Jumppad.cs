@@ -43,12 +43,11 @@ public class Jumppad : MonoBehaviour, IMagical
 
     public void Witching()
     {
-        Bloom(closed);
+        Bloom(!closed);
     }
 
     /// <summary>
-    /// The open parameter is the current closed state; true means the flower is closed and will now
-    /// open.
+    /// The open parameter is the current state: true means the flower is open and will now close.
     /// </summary>
     void Bloom(bool open)
     {
@@ -80,7 +79,7 @@ public class Jumppad : MonoBehaviour, IMagical
                 cooldown = 2;
             }
 
-            closed = !closed;
+            closed = open;
         }
     }
 

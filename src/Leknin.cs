@@ -15,7 +15,7 @@ public class Leknin : MonoBehaviour, IMagical, IDataPersistance
     [SerializeField] private bool open;
     [SerializeField] private Animator anim;
     [SerializeField] private ParticleSystem part;
-    private bool done;
+    private bool done = true;
     [SerializeField] private ParticleSystem hintPart;
 
     [SerializeField] private string id;

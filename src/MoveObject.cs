@@ -20,15 +20,15 @@ public class MoveObject : MonoBehaviour
 
     void Update()
     {
-        // Each call moves lastPos, so the two checks in a frame compare against different
-        // positions; the second sees almost no movement.
-        if (IsObjectMoving(transform) && !done)
+        // Checked once a frame, as each check moves lastPos.
+        bool moving = IsObjectMoving(transform);
+        if (moving && !done)
         {
             MasterpieceSingletons.main.audioManager.Play3D("stones_rumble" + index.ToString(), transform.position);
             done = true;
         }
 
-        if (!IsObjectMoving(transform) && done) 
+        if (!moving && done) 
         {
             MasterpieceSingletons.main.audioManager.Stop("stones_rumble" + index.ToString());
             done = false;
