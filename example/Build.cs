@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -95,6 +96,10 @@ public static partial class Game
     /// <summary>A blank sound of the given length, named after what it stands for.</summary>
     public static AudioClip Clip(string name, float seconds = 1f)
         => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
+    /// <summary>Numbered blank sounds: name1, name2, ...</summary>
+    public static AudioClip[] Clips(string name, int count, float seconds = 0.5f)
+        => Enumerable.Range(1, count).Select(i => Clip(name + i, seconds)).ToArray();
 
     public static Sprite Sprite(string name) => UnityEngine.Sprite.Placeholder(name);
 

@@ -77,7 +77,7 @@ public class AmbienceTests : World
 
         StandAt(Game.HarpStop);
         Press("Player/HoldObject");
-        AudioSource harp = Find("Harp").GetComponent<AudioSource>();
+        AudioSource harp = Find("GladeHarp").GetComponent<AudioSource>();
         Assert.True(harp.isPlaying);
         Assert.StartsWith("harp", harp.clip.name);
 

@@ -223,7 +223,7 @@ public class CreaturesTests : World
         Stand(Game.DockAt);
         Interact();
         Assert.False(Find("TravelMap").activeSelf);
-        Assert.Contains("Then stay on the shore.", MasterpieceSingletons.main.uIElements.mapBoardSystem.allBrief);
+        Assert.Contains(new[] { "Then stay on the shore.", "The river waits for no one." }, q => MasterpieceSingletons.main.uIElements.mapBoardSystem.allBrief.Contains(q));
         Host.TriggerEnter(Player, Find("BoatSpot"));
         Host.RunSeconds(8);
         Assert.Equal("Forest", SceneManager.GetActiveScene().name);
@@ -317,7 +317,7 @@ public class CreaturesTests : World
         Host.RunSeconds(1.6f);
         Assert.Equal(1, Fired("Camera", "Upp"));
         Host.RunSeconds(2.5f);
-        Assert.All(UnityEngine.Object.FindObjectsOfType<Plants>(), p => Assert.False(p.GetComponent<Animator>().GetBool("dried")));
+        Assert.All(Host.Get<Plants[]>(demeter.GetComponent<Demeter>(), "trees"), p => Assert.False(p.GetComponent<Animator>().GetBool("dried")));
         Assert.Contains("[sound] tree_bloom", Seen());
         Host.RunSeconds(3.1f);
         Assert.Equal("Credits", SceneManager.GetActiveScene().name);

@@ -118,15 +118,15 @@ public class StoryTests : World
         Assert.EndsWith("\n<color=yellow>Ringer! Right over the post.</color>", UI.mapBoardSystem.allBrief);
         Assert.Null(GameObject.Find("Ring"));
 
-        Touch("Herb1", "Cauldron");
-        Touch("Herb2", "Cauldron");
+        Touch("StoryHerb1", "StoryCauldron");
+        Touch("StoryHerb2", "StoryCauldron");
         Assert.Equal("Ringer! Right over the post.", Shown);
-        Touch("Herb3", "Cauldron");
+        Touch("StoryHerb3", "StoryCauldron");
         Assert.Equal("Mixture seems to be done, what will I carry it in?", Shown);
-        Assert.StartsWith("golden water", Find("Cauldron/Brew").GetComponent<MeshRenderer>().material.name);
+        Assert.StartsWith("golden water", Find("StoryCauldron/StoryBrew").GetComponent<MeshRenderer>().material.name);
 
         Host.RunSeconds(6);
-        Touch("Barrel1", "Pond");
+        Touch("CaveBarrel1", "Pond");
         Assert.Contains(Shown, new[] { "Splash! One barrel less.", "Into the pond it goes." });
     }
 
@@ -186,8 +186,8 @@ public class StoryTests : World
         Assert.Equal("Bring them to the ferryman", objective.text);
 
         Host.RunSeconds(6);
-        Host.TriggerExit(Find("Barrel1"), Find("BarrelCave"));
-        Host.TriggerExit(Find("Barrel2"), Find("BarrelCave"));
+        Host.TriggerExit(Find("CaveBarrel1"), Find("BarrelCave"));
+        Host.TriggerExit(Find("CaveBarrel2"), Find("BarrelCave"));
         Host.Frame();
         Assert.Equal("Collect the coins COMPLETED!", UI.brief.text);
         Assert.Null(Object.FindObjectOfType<QuestPointer>());

@@ -27,7 +27,7 @@ public static partial class Game
     static void ForestGlade()
     {
         GameObject glade = Obj("Glade");
-        GameObject harp = Obj("Harp", glade, HarpStop + new Vector3(0, 1.6f, 2.5f));
+        GameObject harp = Obj("GladeHarp", glade, HarpStop + new Vector3(0, 1.6f, 2.5f));
         Box(harp, Vector3.one);
         Add<Harfa>(harp, "ass", harp.AddComponent<AudioSource>(), "clipa", Clips("harp", 3, 2f));
 
@@ -123,9 +123,6 @@ public static partial class Game
         Box(zone, new Vector3(8, 4, 8), true);
         return zone;
     }
-
-    static AudioClip[] Clips(string name, int count, float seconds)
-        => Enumerable.Range(1, count).Select(i => Clip(name + i, seconds)).ToArray();
 
     static Gradient DayGradient(Color night, Color day)
     {

@@ -86,9 +86,6 @@ public static partial class Game
         return source;
     }
 
-    static AudioClip[] Clips(string name, int count, float seconds = 0.5f)
-        => Enumerable.Range(1, count).Select(i => Clip(name + i, seconds)).ToArray();
-
     // ---- breaking ----
     static void Breaking()
     {

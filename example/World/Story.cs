@@ -42,12 +42,12 @@ public static partial class Game
         ring.AddComponent<Rigidbody>();
         Add<RingAchievement>(StoryTrigger(story, "RingPost"), "not", Line("Ringer! Right over the post.", Color.yellow, true));
 
-        GameObject cauldron = StoryTrigger(story, "Cauldron");
-        Add<Lab>(cauldron, "water", Obj("Brew", cauldron).AddComponent<MeshRenderer>(), "part", Particles(cauldron, "Bubbles"),
+        GameObject cauldron = StoryTrigger(story, "StoryCauldron");
+        Add<Lab>(cauldron, "water", Obj("StoryBrew", cauldron).AddComponent<MeshRenderer>(), "part", Particles(cauldron, "Bubbles"),
             "waterMat", new[] { "clear", "green", "murky", "golden", "black" }.Select(n => new Material { name = n + " water" }).ToArray());
         for (int i = 1; i <= 3; i++)
         {
-            GameObject herb = Obj("Herb" + i, story, new Vector3(-14, 1, 2 * i));
+            GameObject herb = Obj("StoryHerb" + i, story, new Vector3(-14, 1, 2 * i));
             herb.tag = "Ingredient";
             Box(herb, Vector3.one * 0.2f);
         }
@@ -132,7 +132,7 @@ public static partial class Game
         Box(pond, new Vector3(6, 1, 6), true);
         for (int i = 1; i <= 2; i++)
         {
-            GameObject barrel = Obj("Barrel" + i, story, new Vector3(-38 - i, 1, 6));
+            GameObject barrel = Obj("CaveBarrel" + i, story, new Vector3(-38 - i, 1, 6));
             Rigidbody rb = barrel.AddComponent<Rigidbody>();
             rb.isKinematic = true;
             BoxCollider col = Box(barrel, Vector3.one);
