@@ -13,7 +13,7 @@ using UnityEngine;
 ///   collide A B                     particle A B
 ///   event Object Method [arg]       an animation event
 ///   click Path   hover Path   unhover Path
-///   frames N     wait SECONDS       scene       quit
+///   frames N     wait SECONDS       scene       show Path (position, rotation, velocity)   quit
 /// </summary>
 public static class Commands
 {
@@ -52,10 +52,18 @@ public static class Commands
             case "frames": Host.RunFrames(int.Parse(w[1])); return true;
             case "wait": Host.RunSeconds(float.Parse(w[1], CultureInfo.InvariantCulture)); return true;
             case "scene": output.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); return true;
+            case "show": output.WriteLine(Show(Find(w[1]))); return true;
             default: return false;
         }
         Host.Frame();
         return true;
+    }
+
+    static string Show(GameObject g)
+    {
+        Rigidbody rb = g.GetComponent<Rigidbody>();
+        return g.name + ": position " + g.transform.position + " rotation " + g.transform.eulerAngles
+            + (rb != null ? " velocity " + rb.velocity : "") + (g.activeInHierarchy ? "" : " (inactive)");
     }
 
     /// <summary>An action's value: none (a button), one number, or two (a stick or the mouse).</summary>

@@ -56,8 +56,11 @@ public class PlayerControlls : global::System.IDisposable
         asset.name = "PlayerControlls";
         foreach (var (map, action, value, keyboardMouse, gamepad) in definitions)
         {
-            InputAction a = (asset.FindActionMap(map) ?? asset.AddActionMap(map))
-                .AddAction(action, value == null ? InputActionType.Button : InputActionType.Value, expectedControlLayout: value);
+            // Look passes every change through, the one back to rest too: its scripts keep the last
+            // performed value.
+            InputAction a = (asset.FindActionMap(map) ?? asset.AddActionMap(map)).AddAction(action,
+                value == null ? InputActionType.Button : action == "Look" ? InputActionType.PassThrough : InputActionType.Value,
+                expectedControlLayout: value);
             a.AddBinding(new InputBinding { path = keyboardMouse, groups = "KeyboardMouse", id = BindingId(map + "/" + action + "/0") });
             a.AddBinding(new InputBinding { path = gamepad, groups = "Gamepad", id = BindingId(map + "/" + action + "/1") });
         }

@@ -12,7 +12,8 @@ public class TeleportOnTrigger : MonoBehaviour
             // again.
             telePos = telepositions[Random.Range(0, telepositions.Length)];
             MasterpieceSingletons.main.playerManager.player.transform.position = telePos.position;
-            MasterpieceSingletons.main.playerManager.playerLook.RotateCamera(telePos.rotation.x, telePos.rotation.y);
+            // RotateCamera takes degrees; the pitch is read from -180 to 180, as the look clamps it.
+            MasterpieceSingletons.main.playerManager.playerLook.RotateCamera(Mathf.DeltaAngle(0, telePos.eulerAngles.x), telePos.eulerAngles.y);
         }
     }
 }

@@ -140,6 +140,8 @@ namespace UnityEngine.InputSystem
             if (!inProgress) return;
             inProgress = false;
             value = null;
+            // A pass-through action performs every change of its control, the one back to rest too.
+            if (type == InputActionType.PassThrough) Raise(performed);
             Raise(canceled);
         }
         /// <summary>Host.Reset: the world is gone, the action no longer counts as enabled.</summary>
