@@ -16,7 +16,7 @@ using UnityEngine;
 ///   set Path VALUE                  a slider dragged to a value, or a dropdown's option picked
 ///   rebind Map/Action INDEX CONTROL|cancel   the rebind screen: one binding takes a control path
 ///   load INDEX                      the engine loads a build scene at once (as on launch)
-///   frames N     wait SECONDS       scene       quit
+///   frames N     wait SECONDS       scene       show Path (position, rotation, velocity)   quit
 /// </summary>
 public static class Commands
 {
@@ -58,10 +58,18 @@ public static class Commands
             case "frames": Host.RunFrames(int.Parse(w[1])); return true;
             case "wait": Host.RunSeconds(float.Parse(w[1], CultureInfo.InvariantCulture)); return true;
             case "scene": output.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name); return true;
+            case "show": output.WriteLine(Show(Find(w[1]))); return true;
             default: return false;
         }
         Host.Frame();
         return true;
+    }
+
+    static string Show(GameObject g)
+    {
+        Rigidbody rb = g.GetComponent<Rigidbody>();
+        return g.name + ": position " + g.transform.position + " rotation " + g.transform.eulerAngles
+            + (rb != null ? " velocity " + rb.velocity : "") + (g.activeInHierarchy ? "" : " (inactive)");
     }
 
     /// <summary>An action's value: none (a button), one number, or two (a stick or the mouse).</summary>

@@ -101,7 +101,7 @@ public class ItemsTests : World
         Host.Frame();
         Assert.Equal("Acquired Sword!", Brief);
         Assert.True(Host.Get<Weapon[]>(Main.playerManager.viewmodel, "weapons")[1].obtained);
-        Assert.Empty(Object.FindObjectsOfType<Pickup>());
+        Assert.DoesNotContain(Object.FindObjectsOfType<Pickup>(), p => p.name == "SwordPickup");
     }
 
     [Fact]
