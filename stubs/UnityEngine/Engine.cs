@@ -436,6 +436,11 @@ namespace UnityEngine
             fixedAccumulator = 0f;
             Tick = null;
             Time.Reset();
+            Screen.Reset();
+            Resources.folders.Clear();
+            Cursor.lockState = CursorLockMode.None;
+            Cursor.visible = true;
+            Application.quitRequested = false;
             SceneManager.ClearHandlers();
         }
     }

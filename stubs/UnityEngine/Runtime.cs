@@ -120,6 +120,7 @@ namespace UnityEngine
             set => fullScreen = value != FullScreenMode.Windowed;
         }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        internal static void Reset() => SetResolution(1920, 1080, true);
     }
 
     // ---- attributes the scripts carry for the inspector ----
