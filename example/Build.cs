@@ -93,6 +93,15 @@ public static partial class Game
         return b;
     }
 
+    /// <summary>A trigger the player walks into; on Ignore Raycast so the player's aim passes through it.</summary>
+    public static GameObject Trigger(string name, GameObject parent, Vector3 at, Vector3 size)
+    {
+        GameObject go = Obj(name, parent, at);
+        go.layer = 2;
+        Box(go, size, true);
+        return go;
+    }
+
     /// <summary>A blank sound of the given length, named after what it stands for.</summary>
     public static AudioClip Clip(string name, float seconds = 1f)
         => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);

@@ -186,15 +186,6 @@ public static partial class Game
             "anim", ghost.AddComponent<Animator>());
     }
 
-    /// <summary>A trigger the player walks into; on Ignore Raycast so the player's aim passes through it.</summary>
-    static GameObject Trigger(string name, GameObject parent, Vector3 at, Vector3 size)
-    {
-        GameObject go = Obj(name, parent, at);
-        go.layer = 2;
-        Box(go, size, true);
-        return go;
-    }
-
     static Notification[] Lines(params string[] texts) => texts.Select(t => new Notification { text = t }).ToArray();
 
     static AudioSource CreatureSound(GameObject go, string clip)

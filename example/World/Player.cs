@@ -72,12 +72,7 @@ public static partial class Game
 
         /// <summary>A trigger volume (on Ignore Raycast, so the hands' rays pass it) with one script.</summary>
         public static T Zone<T>(string name, Vector3 position, Vector3 size, params object[] values) where T : Component
-        {
-            GameObject go = Obj(name, null, position);
-            go.layer = 2;
-            Box(go, size, true);
-            return Add<T>(go, values);
-        }
+            => Add<T>(Trigger(name, null, position, size), values);
 
         public static TeleportOnTrigger Teleporter(string name, Vector3 position, params GameObject[] destinations)
             => Zone<TeleportOnTrigger>(name, position, Vector3.one * 2,
