@@ -16,7 +16,7 @@ using UnityEngine;
 ///   set Path VALUE                  a slider dragged to a value, or a dropdown's option picked
 ///   rebind Map/Action INDEX CONTROL|cancel   the rebind screen: one binding takes a control path
 ///   load INDEX                      the engine loads a build scene at once (as on launch)
-///   frames N     wait SECONDS       scene       show Path (position, rotation, velocity)   quit
+///   frames N     wait SECONDS       scene       show Path (position, rotation, velocity, off)   quit
 /// </summary>
 public static class Commands
 {
@@ -69,7 +69,8 @@ public static class Commands
     {
         Rigidbody rb = g.GetComponent<Rigidbody>();
         return g.name + ": position " + g.transform.position + " rotation " + g.transform.eulerAngles
-            + (rb != null ? " velocity " + rb.velocity : "") + (g.activeInHierarchy ? "" : " (inactive)");
+            + (rb != null ? " velocity " + rb.velocity : "") + (g.activeInHierarchy ? "" : " (inactive)")
+            + (g.GetComponent<Renderer>() is Renderer r && !r.enabled ? " (renderer off)" : "");
     }
 
     /// <summary>An action's value: none (a button), one number, or two (a stick or the mouse).</summary>

@@ -163,10 +163,10 @@ public static partial class Game
 
         Button newGame = Button(mainMenu, "NewGame", menus.NewGame);
         Button continueGame = Button(mainMenu, "Continue", menus.ContinueGame);
-        // Both menus open the option panels; the pause menu has all but the credits.
+        // Both menus open the option panels: the main menu all but Save Game, the pause menu all but the credits.
         for (int i = 0; i < panels.Length; i++)
         {
-            Button(mainMenu, panels[i]).onClick.AddPersistentListener(menus.SwitchMenuUI, i);
+            if (i != 5) Button(mainMenu, panels[i]).onClick.AddPersistentListener(menus.SwitchMenuUI, i);
             if (i < 7) Button(pause, panels[i]).onClick.AddPersistentListener(menus.SwitchMenuUI, i);
         }
         Button(mainMenu, "Quit", menus.Exit);
@@ -252,7 +252,8 @@ public static partial class Game
         Button(p[2], "Apply", audio.ApplySettingsAudio);
         Button(p[2], "Reset", audio.ResetDefaults);
 
-        MiscellaneousSettings misc = p[3].AddComponent<MiscellaneousSettings>();
+        // On the options root, which is active at load, so the saved crosshair and HUD apply with every scene.
+        MiscellaneousSettings misc = p[3].transform.parent.gameObject.AddComponent<MiscellaneousSettings>();
         Image crosshairShow = Image(p[3], "CrosshairPreview");
         UIElements ui = menus.GetComponentInParent<UIElements>();
         Set(misc, "crosshair", ui.crosshair, "crosshairShow", crosshairShow,

@@ -213,9 +213,10 @@ public class DataPersistanceManager : MonoBehaviour, IInputBinds {
     public void DeleteProfileData(string profileId) {
         dataHandler.Delete(profileId);
         // Only on the main menu is the selection moved to the most recently updated remaining
-        // profile.
+        // profile, and its data read, as LoadDataFromTemp reads it there.
         if (MasterpieceSingletons.main.gameManager.isMainMenu) {
             this.InitializeSelectedProfileId();
+            this.gameData = dataHandler.Load(selectedProfileId);
         }
     }
 

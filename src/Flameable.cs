@@ -149,13 +149,12 @@ public class Flameable : MonoBehaviour, IDataPersistance
     {
         if (data.flameable_objects.TryGetValue(id, out float savedDuration)) 
         {
-            duration = savedDuration;
-            // Only a positive saved time relights the fire; Burning then overwrites it with the
-            // full duration.
+            // Only a positive saved time relights the fire, which then burns for the time left.
             if (savedDuration > 0)
             {
                 StartCoroutine(Burning());
             }
+            duration = savedDuration;
         }
     }
     public void SaveData(GameData data) 

@@ -439,6 +439,10 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
         if(newQuest)
             quest.progress = 0;
 
+        // A finished quest stays listed, with no objective to set.
+        if (quest.progress >= quest.objectives.Length)
+            return;
+
         SetObjective(quest, quest.progress, newQuest, loadUp);
     }
     /// <summary>

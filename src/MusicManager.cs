@@ -61,12 +61,13 @@ public class MusicManager : MonoBehaviour
 
     IEnumerator FadeOut(SceneMusic music, bool stopPlaying = false)
     {
-        // The fade out takes about 5 seconds of frame time before FadeIn starts; the lerp's step
-        // grows from 0 to 1 over them.
+        // The fade out takes about 5 seconds of frame time before FadeIn starts, going from the
+        // starting volume to silence over them.
         float progress = 5;
+        float startVolume = asss.volume;
         while (progress >= 0)
         {
-            asss.volume = Mathf.Lerp(asss.volume, 0, 1 - progress / 5);
+            asss.volume = Mathf.Lerp(startVolume, 0, 1 - progress / 5);
             progress -= Time.deltaTime;
             yield return null;
 
@@ -94,13 +95,14 @@ public class MusicManager : MonoBehaviour
     {
         float progress = 0;
         float fadeTime = 5;
+        float startVolume = asss.volume;
         MusicClip song = PickSong(music);
         // The picked song goes to PlayMusic so the fade target matches the clip that is playing.
         StartCoroutine(PlayMusic(music, song));
         
         while (progress <= fadeTime)
         {
-            asss.volume = Mathf.Lerp(asss.volume, song.volume, progress);
+            asss.volume = Mathf.Lerp(startVolume, song.volume, progress / fadeTime);
             progress += Time.deltaTime;
             yield return null;
   

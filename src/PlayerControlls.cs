@@ -56,10 +56,10 @@ public class PlayerControlls : global::System.IDisposable
         asset.name = "PlayerControlls";
         foreach (var (map, action, value, keyboardMouse, gamepad) in definitions)
         {
-            // Look passes every change through, the one back to rest too: its scripts keep the last
-            // performed value.
+            // Look and Move pass every change through, the one back to rest too: their scripts keep the
+            // last performed value.
             InputAction a = (asset.FindActionMap(map) ?? asset.AddActionMap(map)).AddAction(action,
-                value == null ? InputActionType.Button : action == "Look" ? InputActionType.PassThrough : InputActionType.Value,
+                value == null ? InputActionType.Button : action is "Look" or "Move" ? InputActionType.PassThrough : InputActionType.Value,
                 expectedControlLayout: value);
             a.AddBinding(new InputBinding { path = keyboardMouse, groups = "KeyboardMouse", id = BindingId(map + "/" + action + "/0") });
             a.AddBinding(new InputBinding { path = gamepad, groups = "Gamepad", id = BindingId(map + "/" + action + "/1") });

@@ -47,11 +47,10 @@ public class Váza : MonoBehaviour, IHoldable, IDataPersistance
 
     private void OnTriggerEnter(Collider other)
     {
-        // This path does not set broken, so such a break is not saved and can repeat on another
-        // trigger.
         if (other.CompareTag("InstaWreck") && !unbreakable) 
         {
             Break();
+            broken = true;
         }
     }
 

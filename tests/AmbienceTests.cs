@@ -142,25 +142,20 @@ public class AmbienceTests : World
     public void MusicFadesBetweenPlaylistsAndStopsWithAFade()
     {
         Start();
-        Host.RunSeconds(5);
+        Host.RunSeconds(10.2f);
         Assert.Equal("Forest theme", Music.clip.name);
-        float start = Music.volume;
-        Assert.InRange(start, 0f, 0.3f);
-        Host.RunSeconds(0.2f);
-        Assert.InRange(Music.volume, start + 0.01f, 0.79f);
-        Host.RunSeconds(1);
         Assert.Equal(0.8f, Music.volume, 3);
 
+        // Each fade takes its 5 s: half way, half the volume.
         Host.TriggerEnter(Player, Find("CaveMusic"));
-        Host.RunFrames(2);
-        Assert.InRange(Music.volume, 0.7f, 0.8f);
-        Host.RunSeconds(0.5f);
-        Assert.InRange(Music.volume, 0.01f, 0.7f);
-        Host.RunSeconds(4.6f);
+        Host.RunSeconds(2.5f);
+        Assert.InRange(Music.volume, 0.35f, 0.45f);
+        Host.RunSeconds(2.55f);
         Assert.Equal("Hades theme", Music.clip.name);
         Assert.True(Music.isPlaying);
-        Assert.InRange(Music.volume, 0f, 0.5f);
-        Host.RunSeconds(1.5f);
+        Host.RunSeconds(2.5f);
+        Assert.InRange(Music.volume, 0.35f, 0.45f);
+        Host.RunSeconds(2.6f);
         Assert.Equal(0.8f, Music.volume, 3);
 
         Host.Send(Main.audioManager.gameObject, "FadeOutStopMusic");

@@ -244,7 +244,6 @@ public class CreaturesTests : World
         Assert.True(Find("TravelMap").activeSelf);
         Assert.False(Find("CharonCall1").GetComponent<Collider>().enabled);
         Host.TriggerEnter(Player, Find("CharonCall2"));
-        Host.TriggerEnter(Player, Find("CharonCall1"));
         Host.RunSeconds(1.1f);
         Assert.False(Find("TravelMap").activeSelf);
 

@@ -193,6 +193,12 @@ public class ItemsTests : World
         Host.TriggerEnter(player, Find("GatePlateA"));
         Host.Frame();
         Assert.False(Open("GateDoor"));
+        // Used by hand, the gate counts no input: only the plates open it.
+        player.transform.position = new Vector3(-10, 0, -4);
+        Aim(180);
+        Host.RunFrames(2);
+        Use();
+        Assert.False(Open("GateDoor"));
         Host.TriggerEnter(player, Find("GatePlateB"));
         Host.Frame();
         Assert.True(Open("GateDoor"));

@@ -69,6 +69,15 @@ public class PlayerTests : World
         Assert.True(Body.velocity.magnitude < 1);
         Assert.False(Playing("footsteps"));
 
+        // A strafe tilts the camera; letting go levels it again.
+        Host.Hold("Player/Move", new Vector2(1, 0));
+        Host.RunFrames(30);
+        Host.Release("Player/Move");
+        Host.RunFrames(30);
+        Animator tilt = CameraHolder.GetComponent<Animator>();
+        Assert.Equal(0f, tilt.GetFloat("Horizontal"));
+        Assert.Contains("none", tilt.triggersFired);
+
         Host.TriggerStay(P.player, Find("NoJumpZone"));
         Press("Player/Jump");
         Assert.Equal(0f, Body.velocity.y, 3);

@@ -106,6 +106,7 @@ public class PuzzlesTests : World
         Host.TriggerEnter(Find("Boulder"), Find("Urn"));
         Assert.True(Effect("destVaza_green_part").isPlaying);
         Assert.NotNull(GameObject.Find("Drachma(Clone)"));
+        Assert.Contains("urn", Saved("Urn").instabreak_onjects);
 
         // 50 m/s does 125: health goes below zero, but only the next hit destroys.
         Host.TriggerEnter(Find("Boulder"), Find("Dummy"));
@@ -133,7 +134,7 @@ public class PuzzlesTests : World
     {
         GoTo("Camp");
         Use();
-        Assert.True(Find("Cauldron").activeSelf);
+        Assert.True(Find("CampCauldron").activeSelf);
         Assert.False(Find("CampSmoke").activeSelf);
 
         GoTo("Torches");
@@ -198,7 +199,7 @@ public class PuzzlesTests : World
     }
 
     [Fact]
-    public void AFireSavedBurningBurnsOnWhenLoaded()
+    public void AFireSavedBurningBurnsOnForTheTimeLeftWhenLoaded()
     {
         GoTo("Torches");
         Host.Build(() => Game.Torch("SpareTorch", Vector3.zero));
@@ -207,7 +208,7 @@ public class PuzzlesTests : World
         Of<Flameable>("SpareTorch").LoadData(data);
         Host.RunSeconds(1f);
         Assert.True(Find("SpareTorchFlame").activeSelf);
-        Assert.True(Saved("SpareTorch").flameable_objects["sparetorch"] > 50f);
+        Assert.InRange(Saved("SpareTorch").flameable_objects["sparetorch"], 18.5f, 19.5f);
     }
 
     // ---- plants and magic ----
@@ -461,6 +462,12 @@ public class PuzzlesTests : World
         Assert.False(Heard("harp_fail"));
         Host.RunSeconds(20.2f);
         Assert.True(Of<PlayerLook>("Player").enabled);
+
+        // After its rest it flies off once and lands on a perch.
+        Host.RunSeconds(22);
+        Vector3 at = Find("Phoenix").transform.position;
+        Assert.Contains(new[] { "Perch1", "Perch2" }, perch => Vector3.Distance(Find(perch).transform.position, at) < 1);
+        Assert.False(Of<Animator>("Phoenix").GetBool("Flying"));
     }
 
     [Fact]

@@ -150,6 +150,11 @@ public class SaveTests : World
     public void QuickSaveQuickLoadAndScreenshot()
     {
         NewGame();
+        Host.Press("System/Quickload");
+        Host.RunFrames(3);
+        Assert.Equal("Forest", SceneManager.GetActiveScene().name);
+        Assert.Contains("error: Scene '' couldn't be loaded because it has not been added to the build settings", Host.Log);
+
         Inventory.AddCoin(4);
         Host.Press("System/Quicksave");
         Host.RunFrames(2);
@@ -181,6 +186,38 @@ public class SaveTests : World
         GameData auto = JsonUtility.FromJson<GameData>(File.ReadAllText(SaveFile("Auto-Save")));
         Assert.Equal("Hades", auto.scene_name);
         Assert.Equal(5, auto.coins);
+    }
+
+    /// <summary>On the main menu, deletes the newest slot listed on the Load Game panel.</summary>
+    static void DeleteNewestSlot()
+    {
+        Click("MainMenu/LoadGame");
+        Host.Click(Find("LoadGame/Content").GetComponentInChildren<SaveSlot>().gameObject);
+        Click("LoadGame/Delete");
+        Click("ConfirmationPopup/Confirm");
+    }
+
+    [Fact]
+    public void DeletingTheNewestSaveLeavesContinueToTheNextOneOrTurnsItOff()
+    {
+        NewGame();
+        Inventory.AddCoin(2);
+        Host.Press("System/Quicksave");
+        Host.RunFrames(2);
+        Host.TriggerEnter(MasterpieceSingletons.main.playerManager.player, Find("ExitLevelTrigger"));
+        Host.RunFrames(3);
+
+        Launch();
+        DeleteNewestSlot();
+        Assert.False(File.Exists(SaveFile("Auto-Save")));
+        Assert.True(Find("MainMenu/Continue").GetComponent<Button>().interactable);
+        Click("MainMenu/Continue");
+        Host.RunFrames(3);
+        Assert.Equal(("Forest", 2), (SceneManager.GetActiveScene().name, Inventory.coins));
+
+        Launch();
+        DeleteNewestSlot();
+        Assert.False(Find("MainMenu/Continue").GetComponent<Button>().interactable);
     }
 
     [Fact]

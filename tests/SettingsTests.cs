@@ -366,9 +366,10 @@ public class SettingsTests : World
 
         Launch();
         crosshair = MasterpieceSingletons.main.uIElements.crosshair;
-        Click("MainMenu/Misc");
         Assert.Equal("Dot", crosshair.sprite.name);
         Assert.Equal(0.5f, crosshair.color.r);
+        Assert.Equal(Vector3.one * 0.8f, MasterpieceSingletons.main.uIElements.hud.transform.localScale);
+        Click("MainMenu/Misc");
         Assert.Equal("0.50", Text("Options/Misc/MiscValue0"));
         Assert.False(Get<Toggle>("Options/Misc/AutoCrosshairRow/AutoCrosshair").isOn);
 

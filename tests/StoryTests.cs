@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using StandIn;
 using UnityEngine;
@@ -27,9 +28,13 @@ public class StoryTests : World
     }
 
     /// <summary>The player stands at a stop of the story path and uses what is ahead.</summary>
-    static void Use(int stop)
+    static void Use(int stop) => UseAt(Game.StoryStops[stop], 0);
+
+    /// <summary>The player stands on a spot, turns to a heading and uses what is ahead.</summary>
+    static void UseAt(Vector3 spot, float heading)
     {
-        Find("Player").transform.position = Game.StoryStops[stop];
+        Find("Player").transform.position = spot;
+        MasterpieceSingletons.main.playerManager.playerLook.RotateCamera(0, heading);
         Host.RunFrames(2);
         Press("Player/HoldObject");
     }
@@ -195,6 +200,19 @@ public class StoryTests : World
         Assert.True(Find("FerrymanTalk").activeSelf);
         Host.RunSeconds(5);
         Assert.Equal("", Manager.GetQuestList());
+
+        // Saved finished, it comes back finished and the game goes on.
+        Press("System/Quicksave");
+        Press("System/Quickload");
+        Host.RunFrames(3);
+        Assert.Empty(Host.Exceptions);
+        Quest coins = Host.Get<List<Quest>>(Manager, "questlist").Single(q => q.title == "Collect the coins");
+        Assert.Equal(coins.objectives.Length, coins.progress);
+        Host.Hold("Player/Move", new Vector2(0, 1));
+        Host.RunFrames(10);
+        Assert.True(Find("Player").GetComponent<Rigidbody>().velocity.magnitude > 1);
+        Press("UI/Pause");
+        Assert.True(Find("PauseMenu").activeSelf);
     }
 
     [Fact]
@@ -203,7 +221,11 @@ public class StoryTests : World
         NewGame();
         Touch("Player", "CoinQuest");
         Host.RunSeconds(12);
-        MasterpieceSingletons.main.inventory.coins = 3;
+        // The coin by the spawn, then the two behind the first stops of the path.
+        UseAt(Vector3.zero, Game.CoinHeading);
+        UseAt(Game.StoryStops[0], 180);
+        UseAt(Game.StoryStops[1], 180);
+        Assert.Equal(3, MasterpieceSingletons.main.inventory.coins);
         Touch("Player", "CoinQuest");
         Host.RunSeconds(6);
         Assert.True(Find("CoinTalk2").activeSelf);

@@ -25,7 +25,8 @@ public static partial class Game
         Door<Door>("SealedDoor", Heading(SealedDoorHeading, 1.5f), "locked", true);
         Door<Door>("AutoDoor", Heading(AutoDoorHeading, 1.5f), "autoclose", true, "closeTimer", 3f);
 
-        Door_multi_input gate = Door<Door_multi_input>("GateDoor", new Vector3(-10, 1.6f, -6), "locked", true, "desired_inputs", 2);
+        Door_multi_input gate = Door<Door_multi_input>("GateDoor", new Vector3(-10, 1.6f, -6), "locked", true, "desired_inputs", 2,
+            "interactable", false);
         Plate("GatePlateA", new Vector3(-8, 0, -8), gate);
         Plate("GatePlateB", new Vector3(-12, 0, -8), gate);
         GameObject stone = Obj("PlateStone", null, new Vector3(8, 0.3f, -6));

@@ -130,7 +130,7 @@ public static partial class Game
         Vector3 s = Spot("Camp");
         GameObject camp = Solid("Campfire", s + Ahead(3), 1);
         Add<Fire>(Zone("CampFlames", Vector3.zero, 0.6f, "Lighter", camp));
-        Add<Campfire>(camp, "cauldron", Model("Cauldron", camp, default, false), "smoke", Particles(camp, "CampSmoke").gameObject);
+        Add<Campfire>(camp, "cauldron", Model("CampCauldron", camp, default, false), "smoke", Particles(camp, "CampSmoke").gameObject);
 
         s = Spot("Torches");
         Add<Fire>(Zone("Brazier", s + Ahead(2.5f, 1.5f, 1), 0.8f, "Lighter"));
@@ -307,7 +307,7 @@ public static partial class Game
         BirdSounds sounds = Add<BirdSounds>(phoenix, "hurtClips", Clips("phoenix_hurt", 1, 4), "singClips", Clips("phoenix_song", 1, 4),
             "flyClips", Clips("phoenix_wings", 1, 2), "speakAss", Sound(phoenix), "flyAss", Sound(phoenix));
         Add<Phoenix>(phoenix, "birdSound", sounds, "anim", phoenix.AddComponent<Animator>(), "moveAnim", Obj("Flight", phoenix).AddComponent<Animator>(),
-            "moveObj", phoenix, "destinations", new[] { Obj("Perch1", null, s + Ahead(20, 5, 6)).transform, Obj("Perch2", null, s + Ahead(30, -5, 6)).transform });
+            "moveObj", phoenix, "destinations", new[] { Obj("Perch1", null, s + Ahead(20, 5, 1)).transform, Obj("Perch2", null, s + Ahead(30, -5, 1)).transform });
         GameObject harp = Solid("Harp", s + Ahead(3), 1);
         AudioSource[] strings = Enumerable.Range(0, 3).Select(_ => Sound(harp)).ToArray();
         return Add<Harph_puzzle>(harp, "poppy", Obj("Poppy", null, s + Ahead(5, 2, 0.2f)).transform, "bird", phoenix.transform,

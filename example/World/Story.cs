@@ -124,7 +124,7 @@ public static partial class Game
             "travel_quotes", new[] { Line("Where to, soul?", Color.white) }, "no_travel_quotes", new[] { Line("Suit yourself.", Color.white) },
             "same_scene_quotes", new[] { Line("We are already here.", Color.white) });
         Add<CheckPlayerPos>(ferryPos, "charon", charon);
-        Add<Caves_Barell_Quest>(StoryTrigger(story, "BarrelCave"), "questName", "Collect the coins", "objectiveIndex", 2,
+        Add<Caves_Barell_Quest>(StoryTrigger(story, "BarrelCave"), "id", "BarrelCave", "questName", "Collect the coins", "objectiveIndex", 2,
             "sequence_charon2", Talk(story, "FerrymanTalk", Line("Finally, a clear way to my boat.", Color.white)), "charon", charon);
 
         GameObject pond = Obj("Pond", story, new Vector3(-40, -1, 4));
@@ -145,6 +145,7 @@ public static partial class Game
     /// <summary>
     /// The coin quest by the marsh: its first talk, then 12 s later the quest; with 3 coins the next
     /// talk and the potion quest; with the potion the last talk. The gate moves the coin quest on.
+    /// Two coins lie on the path.
     /// </summary>
     static void MakeCoinQuest(GameObject story)
     {
@@ -153,6 +154,10 @@ public static partial class Game
             "another_sequence2", Talk(story, "CoinTalk2", Line("Good, now the potion for the dog.", HermesBlue)),
             "another_sequence3", Talk(story, "CoinTalk3", Line("The potion! You are ready.", HermesBlue)),
             "id1", "coin-talk-1", "id2", "coin-talk-2", "id3", "coin-talk-3");
+
+        // With the coin by the spawn, the two behind the first stops make the three of the toll.
+        for (int i = 1; i <= 2; i++)
+            Coin("PathCoin" + i, StoryStops[i - 1] + new Vector3(0, 1.6f, -1.5f));
 
         GameObject gate = StoryThing(story, "QuestGate", 0);
         Add<Door>(gate, "anim", gate.AddComponent<Animator>(), "questProgress_open", true,

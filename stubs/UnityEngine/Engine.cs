@@ -417,10 +417,12 @@ namespace UnityEngine
             SceneManager.RaiseSceneLoaded(new Scene(activeScene));
         }
 
+        /// <summary>The build index of a scene name, or -1 with the engine's error: nothing is loaded.</summary>
         internal static int SceneIndex(string name)
         {
             foreach (var kv in buildScenes) if (kv.Value.name == name) return kv.Key;
-            throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            return -1;
         }
 
         /// <summary>Forgets every object, scene, coroutine and callback: a fresh start for the host.</summary>

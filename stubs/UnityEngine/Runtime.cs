@@ -171,14 +171,19 @@ namespace UnityEngine.SceneManagement
         public static int sceneCountInBuildSettings => Engine.buildScenes.Count;
         public static Scene GetActiveScene() => new Scene(Engine.activeScene);
         /// <summary>The load happens at the end of the frame.</summary>
-        public static void LoadScene(string sceneName) => LoadScene(Engine.SceneIndex(sceneName));
+        public static void LoadScene(string sceneName)
+        {
+            int index = Engine.SceneIndex(sceneName);
+            if (index >= 0) LoadScene(index);
+        }
         public static void LoadScene(int sceneBuildIndex)
         {
             if (!Engine.buildScenes.ContainsKey(sceneBuildIndex))
                 throw new ArgumentException("Scene with build index " + sceneBuildIndex + " couldn't be loaded");
             Engine.pendingLoad = (sceneBuildIndex, null);
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Engine.SceneIndex(sceneName));
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+            => Engine.SceneIndex(sceneName) is int index && index >= 0 ? LoadSceneAsync(index) : null;
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             var op = new AsyncOperation();
