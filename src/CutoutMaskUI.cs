@@ -7,15 +7,23 @@ using UnityEngine.UI;
 /// </summary>
 public class CutoutMaskUI : Image
 {
+    private Material baseMaterial;
+    private Material cutoutMaterial;
+
     public override Material materialForRendering
     {
         get
         {
             // Copies the base material so the stencil change doesn't alter other images that share
-            // it.
-            Material material = new Material(base.materialForRendering);
-            material.SetInt("_StencilComp", (int)UnityEngine.Rendering.CompareFunction.NotEqual);
-            return material;
+            // it. The copy is kept, and made again only when the base material changes.
+            Material material = base.materialForRendering;
+            if (material != baseMaterial)
+            {
+                baseMaterial = material;
+                cutoutMaterial = new Material(material);
+                cutoutMaterial.SetInt("_StencilComp", (int)UnityEngine.Rendering.CompareFunction.NotEqual);
+            }
+            return cutoutMaterial;
         }
     }
 }

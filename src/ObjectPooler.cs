@@ -96,9 +96,10 @@ public class ObjectPooler : MonoBehaviour
         if (decal_pool.CountActive >= 40)
         {
             // The queue is ordered by when each decal was taken from the pool. Dequeue gives the
-            // oldest. A decal released elsewhere stays queued and can be released again here.
+            // oldest. A decal released elsewhere stays queued and can be released again here. One
+            // destroyed with its surface is replaced by a new decal, so the pool never hands it out.
             GameObject oldest = decalQueue.Dequeue();
-            decal_pool.Release(oldest);
+            decal_pool.Release(oldest != null ? oldest : CreatePooledDecal(decal));
         }
         decalQueue.Enqueue(instance.gameObject);
     }
@@ -110,7 +111,7 @@ public class ObjectPooler : MonoBehaviour
         if (bloodSplatterDecal_pool.CountActive >= 40)
         {
             GameObject oldest = bloodSplatterDecal_queue.Dequeue();
-            bloodSplatterDecal_pool.Release(oldest);
+            bloodSplatterDecal_pool.Release(oldest != null ? oldest : CreatePooledDecal(bloodSplatterDecal));
         }
         bloodSplatterDecal_queue.Enqueue(instance.gameObject);
     }
@@ -122,7 +123,7 @@ public class ObjectPooler : MonoBehaviour
         if (bloodSplashDecal_pool.CountActive >= 40)
         {
             GameObject oldest = bloodSplashDecal_queue.Dequeue();
-            bloodSplashDecal_pool.Release(oldest);
+            bloodSplashDecal_pool.Release(oldest != null ? oldest : CreatePooledDecal(bloodSplashDecal));
         }
         bloodSplashDecal_queue.Enqueue(instance.gameObject);
     }

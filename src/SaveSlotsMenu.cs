@@ -40,6 +40,8 @@ public class SaveSlotsMenu : MonoBehaviour {
 
         foreach(Transform child in menuContent) {
             if(child.GetComponent<SaveSlot>() != null) {
+                // Hidden now, as Destroy waits for the frame's end, so the slots listed below are only the new ones.
+                child.gameObject.SetActive(false);
                 Destroy(child.gameObject);
             }
         }
@@ -179,11 +181,11 @@ public class SaveSlotsMenu : MonoBehaviour {
     }
 
     private void SetUpButtons() {
-        // The menu button is usable once a slot is picked or new-save mode is on.
+        // The menu button is usable once a slot is picked or new-save mode is on; delete needs a picked slot.
         if (pickedSlot != null || this.savingToNewSaveSlot) {
             menuButton.interactable = true;
             menuButton.image.color = Color.black;
-            deleteButton.interactable = true;
+            deleteButton.interactable = pickedSlot != null;
         }
         else if(pickedSlot == null) {
             menuButton.interactable = false;

@@ -296,6 +296,14 @@ public class AmbienceTests : World
         Assert.Equal(new Vector3(140, 0, 100), decals[0].transform.position);
         Assert.False(decals[1].activeSelf);
         Assert.Equal(40, Main.objectPooler.decal_pool.CountAll);
+
+        // A decal on the sword goes when the sword is taken; when its turn comes a new one takes its place.
+        Physics.Raycast(new Vector3(0, 5, -8), Vector3.down, out RaycastHit sword);
+        spawn.SpawnObjectFromPool("decal_pool", sword, true);
+        Host.TriggerEnter(Player, Find("SwordPickup"));
+        Host.Frame();
+        for (int i = 0; i < 40; i++) spawn.SpawnObjectFromPool("decal_pool", Ground(i), true);
+        Assert.Equal(39, Decals(Find("Ground"), "Decal(Clone)").Count(d => d != null && d.gameObject.activeSelf));
     }
 
     [Fact]
@@ -353,6 +361,7 @@ public class AmbienceTests : World
 
         Image cutout = Find("Credits/Cutout").GetComponent<Image>();
         Assert.Equal((int)CompareFunction.NotEqual, cutout.materialForRendering.GetInt("_StencilComp"));
+        Assert.Same(cutout.materialForRendering, cutout.materialForRendering);
         Assert.Equal(0, cutout.material.GetInt("_StencilComp"));
     }
 }

@@ -37,6 +37,8 @@ public class SaveTests : World
         NewGame();
         OpenFromPause("SaveGame");
         Click("SaveGame/NewSave");
+        Click("SaveGame/Delete");
+        Click("ConfirmationPopup/Confirm");
         Click("SaveGame/Save");
         Host.RunFrames(2);
         string id = Directory.GetDirectories(Path.Combine(Data, "Saves")).Select(Path.GetFileName).Single();
