@@ -124,8 +124,9 @@ public class SettingsManager : MonoBehaviour
     public void RefreshControllScript()
     {
         // Disable the old instance before replacing it so its actions stop firing into handlers
-        // that were bound to it.
+        // that were bound to it, and dispose of it so its asset is not left behind.
         controlls.Disable();
+        controlls.Dispose();
         controlls = new PlayerControlls();
         // Kept disabled while rebinds are loaded into it, and enabled only once they are in place.
         controlls.Disable();
@@ -334,6 +335,7 @@ public class SettingsManager : MonoBehaviour
         SetPixelation(sd.pixelatioN);
         SetDithering(sd.ditherinG);
         SetJittering(sd.jitterinG);
+        SetVertexResolution(sd.vertexReS);
 
         SetPixelizationAmountH(sd.pixelationAmounTH);
         SetPixelizationAmountW(sd.pixelationAmounTW);

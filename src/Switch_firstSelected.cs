@@ -12,7 +12,8 @@ public class Switch_FirstSelected : MonoBehaviour
     {
         // Gives gamepad navigation a starting button each time this panel is shown. Nothing
         // happens if the field or its Button is missing.
-        firstSelected_gameObject?.GetComponent<Button>()?.Select();
+        if (firstSelected_gameObject && firstSelected_gameObject.GetComponent<Button>())
+            firstSelected_gameObject.GetComponent<Button>().Select();
     }
 
     void TrySelectObject(GameObject go)
