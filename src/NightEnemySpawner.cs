@@ -28,9 +28,10 @@ public class NightEnemySpawner : MonoBehaviour
         // With no game manager found, spawning runs regardless of time of day.
         if (gm != null && !gm.isNight) return;
 
-        // Fills the list in one frame; a ray that misses everything or hits a NoSpawn collider
-        // spends an iteration without adding an enemy.
-        while (spawnedEnemies.Count < maxObjects)
+        // Casts at most maxObjects rays a frame; a ray that misses everything or hits a NoSpawn
+        // collider spends one without adding an enemy, and later frames fill the rest.
+        int attempts = 0;
+        while (spawnedEnemies.Count < maxObjects && attempts++ < maxObjects)
         {
             Vector3 randomDirection = (Random.insideUnitSphere * radius);
             randomDirection = new Vector3(randomDirection.x, skyRaycastDistance, randomDirection.z);

@@ -17,8 +17,9 @@ public class RandomPrefabSpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
-        while (spawnedObjects.Count < maxObjects)
+        // At most maxObjects rays a frame: with no ground to spawn on below, later frames try again.
+        int attempts = 0;
+        while (spawnedObjects.Count < maxObjects && attempts++ < maxObjects)
         {
             Vector3 randomDirection = (Random.insideUnitSphere * radius);
             randomDirection = new Vector3(randomDirection.x, skyRaycastDistance, randomDirection.z);
@@ -31,7 +32,7 @@ public class RandomPrefabSpawner : MonoBehaviour
                 // of retrying.
                 if (Vector3.Distance(hit.point, player.transform.position) < 75) return;
                 // Colliders tagged NoSpawn reject the point; the loop then tries another random
-                // point.
+                // point while attempts remain.
                 if (hit.collider.gameObject.tag != "NoSpawn")
                 {
                     GameObject prefab = Instantiate(prefabs[Random.Range(0, prefabs.Count)], hit.point, Quaternion.Euler(0, Random.Range(0f, 360f), 0));

@@ -191,7 +191,13 @@ public class AmbienceTests : World
         Assert.False(Main.gameManager.isNight);
 
         Host.Set(cycle, "sunRotationSpeed", 1f);
-        Host.RunSeconds(11.5f);
+        // Night falls while the player is off the ground: no spot to spawn on, and the game goes on.
+        Vector3 spawn = Player.transform.position;
+        Player.transform.position = new Vector3(0, 0, 1000);
+        Host.RunSeconds(11.2f);
+        Assert.Empty(Skeletons());
+        Player.transform.position = spawn;
+        Host.RunSeconds(0.3f);
         Assert.InRange(Hour(cycle), 19.4f, 19.6f);
         Assert.True(Main.gameManager.isNight);
         string[] clock = Main.uIElements.playerAmmo.text.Split(':');
@@ -233,6 +239,16 @@ public class AmbienceTests : World
         Assert.Equal(1, Frogs());
         Host.RunSeconds(20);
         Assert.Equal(2, Frogs());
+
+        // A save made off the ground loads with nothing to spawn on; back on it, the bushes come.
+        Player.transform.position = new Vector3(0, 0, 1000);
+        Press("System/Quicksave");
+        Press("System/Quickload");
+        Host.RunFrames(3);
+        Assert.Empty(Bushes());
+        Player.transform.position = Vector3.zero;
+        Host.RunFrames(30);
+        Assert.Equal(20, Bushes().Length);
     }
 
     [Fact]
