@@ -27,9 +27,9 @@ public class Cerberus_Walking_state : CerberusState
 
     public override void UpdateState(Cerberus cerb, Transform target, Transform transform, NavMeshAgent agent, Animator anim)
     {
-        // remainingDistance can read below 1 before a fresh path is computed, which can drop
-        // straight into sitting.
-        if (agent.remainingDistance < 1)
+        // remainingDistance can read below 1 before a fresh path is computed, so arrival waits for
+        // the path.
+        if (!agent.pathPending && agent.remainingDistance < 1)
         {
             cerb.SwitchState(cerb.cerberus_sit_state);
             return;

@@ -47,9 +47,9 @@ public class DayNightCycle : MonoBehaviour
         }
 
 
-        // Day switches at 6:00 and night at 19:00. The isNight checks make each switch fire once
-        // per change.
-        if (timeOfDay>=6f && MasterpieceSingletons.main.gameManager.isNight)
+        // Day runs from 6:00 to 19:00 and night the rest. The isNight checks make each switch fire
+        // once per change.
+        if (timeOfDay>=6f && timeOfDay<19f && MasterpieceSingletons.main.gameManager.isNight)
         {
             MasterpieceSingletons.main.gameManager.SetDaySequence(false);
         }

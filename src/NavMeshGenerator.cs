@@ -34,9 +34,9 @@ public class NavMeshGenerator : MonoBehaviour
         // to it.
         surface.RemoveData();
         surface.center = player.transform.position;
-        // radius is used as the full box edge, so a radius of 100 covers 50 units each side of the
-        // player.
-        surface.size = new Vector3(radius, radius, radius);
+        // The box reaches radius units each side of the player, so a player within resetDistance
+        // of its centre stays on the mesh.
+        surface.size = new Vector3(radius, radius, radius) * 2;
         surface.BuildNavMesh();
 
         Debug.Log("NavMesh has been re-generated at " + transform.position);

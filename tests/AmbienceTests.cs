@@ -351,10 +351,11 @@ public class AmbienceTests : World
         Player.transform.position = new Vector3(0, 0, 60);
         Host.RunFrames(2);
         Assert.Equal(new Vector3(0, 1.6f, 0), surface.navMeshData.sourceBounds.center);
+        Assert.True(surface.navMeshData.sourceBounds.Contains(Player.transform.position));
         Player.transform.position = new Vector3(0, 0, 80);
         Host.RunFrames(2);
         Assert.Equal(new Vector3(0, 1.6f, 80), surface.navMeshData.sourceBounds.center);
-        Assert.Equal(Vector3.one * 100, surface.navMeshData.sourceBounds.size);
+        Assert.Equal(Vector3.one * 200, surface.navMeshData.sourceBounds.size);
     }
 
     [Fact]

@@ -106,6 +106,7 @@ public class CreaturesTests : World
         Assert.IsType<Cerberus_Alert_state>(DogState);
         Assert.False(Find("Cerberus/PushAway").activeSelf);
         Host.TriggerExit(Player, Dog.gameObject);
+        Host.Frame();
         Assert.IsType<Cerberus_Walking_state>(DogState);
         Assert.Equal(3.5f, agent.speed);
         Assert.Equal(1f, Dog.anim.speed);

@@ -1,6 +1,7 @@
 // Stand-in for the engine's navigation (UnityEngine.AI) and the NavMesh surface component: with no
 // navigation mesh the whole world is walkable, so an agent moves straight toward its destination at
-// its speed each frame; a surface records the area it was last built over.
+// its speed each frame (a new destination's path is ready at the agent's next step, after Update);
+// a surface records the area it was last built over.
 using System;
 
 namespace UnityEngine.AI
@@ -8,28 +9,31 @@ namespace UnityEngine.AI
     public sealed class NavMeshAgent : Behaviour
     {
         [SerializeField] float m_Speed = 3.5f;
-        [NonSerialized] Vector3 target, moved;
-        [NonSerialized] bool hasPath;
+        [NonSerialized] Vector3 target, pathEnd, moved;
+        [NonSerialized] bool hasPath, pending;
 
         public float speed { get => m_Speed; set => m_Speed = value; }
         [field: NonSerialized] public bool isStopped { get; set; }
-        public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
+        public Vector3 destination { get => hasPath || pending ? target : transform.position; set => SetDestination(value); }
         public Vector3 velocity => moved;
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0f;
+        public bool pathPending => pending;
+        /// <summary>Along the path in use: while a new one is pending, the old one's (0 with none).</summary>
+        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, pathEnd) : 0f;
 
         public bool SetDestination(Vector3 target)
         {
             this.target = target;
-            hasPath = true;
+            pending = true;
             return true;
         }
 
         internal override void EngineUpdate()
         {
             float dt = Time.deltaTime;
+            if (pending) { pathEnd = target; hasPath = true; pending = false; }
             if (!hasPath || isStopped || dt <= 0f) { moved = Vector3.zero; return; }
             Vector3 from = transform.position;
-            transform.position = Vector3.MoveTowards(from, target, speed * dt);
+            transform.position = Vector3.MoveTowards(from, pathEnd, speed * dt);
             moved = (transform.position - from) / dt;
         }
     }
