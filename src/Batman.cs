@@ -29,7 +29,7 @@ public class Batman : MonoBehaviour, IDamageable
   health -= damage;
   Debug.Log("Batman Damaged "+damage);
 
-  if (health <= 0f)
+  if (health <= 0f && !dead)
   {
    Die();
   }
@@ -83,8 +83,8 @@ public class Batman : MonoBehaviour, IDamageable
    cooldown -= Time.deltaTime;
   }
 
-  // The attack check does not look at dead, so the animation can still be triggered after death.
-  if (dist <= 3f && cooldown <= 0f)
+  // Only a living enemy attacks.
+  if (!dead && dist <= 3f && cooldown <= 0f)
   {
    anim.SetTrigger("Attack");
    cooldown = 0.5f;

@@ -26,6 +26,7 @@ public class BirdSounds : MonoBehaviour
 
     bool flying = false;
     bool running = false;
+    Coroutine flyLoop;
 
     void SetClip(AudioClip[] ac, AudioSource asss)
     {
@@ -50,7 +51,7 @@ public class BirdSounds : MonoBehaviour
         asss.clip = ac[index];
         asss.Play();
 
-        StartCoroutine(StartFlyClip(index, flyClips));
+        flyLoop = StartCoroutine(StartFlyClip(index, flyClips));
     }
 
     IEnumerator StartFlyClip(int index, AudioClip[] acc)
@@ -74,6 +75,8 @@ public class BirdSounds : MonoBehaviour
 
         if(fly)
         {
+            // A loop still waiting on its clip gives way, so only one flight loop runs.
+            if (flyLoop != null) StopCoroutine(flyLoop);
             SetFlyClip(flyClips, flyAss);
         }
     }
