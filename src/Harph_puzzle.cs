@@ -73,8 +73,8 @@ public class Harph_puzzle : MonoBehaviour, IInteractable
    cooldown -= Time.deltaTime;
 
    // pickedKey is from 1 to 9 and keyIndex is reset to 0 in NewQuickTime, so this only matches
-   // after the right key is pressed.
-   if (pickedKey == keyIndex)
+   // after the right key is pressed; done keeps it through the pause whatever key comes next.
+   if (pickedKey == keyIndex || done)
    {
     if (!done && qtes != 15)
     {

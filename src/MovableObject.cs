@@ -16,7 +16,7 @@ public class MovableObject : MonoBehaviour, IDataPersistance {
         this.id = System.Guid.NewGuid().ToString();
     }
     private void Awake() {
-        if(id == null) {
+        if(string.IsNullOrEmpty(id)) {
             GenerateGUID();
         }
     }

@@ -169,14 +169,16 @@ public class PicPuzzle : MonoBehaviour, IInteractable, IDataPersistance
         MasterpieceSingletons.main.gameManager.BriefNotification("The piece is still missing", 4f);
     }
 
-    public void FinalizePuzzle()
+    /// <summary>Returns whether the puzzle took the piece: only once all blocks are in place.</summary>
+    public bool FinalizePuzzle()
     {
         if (!blocksOnPosition)
         {
-            return;
+            return false;
         }
 
         finalized = true;
+        return true;
     }
 
     //for interaction

@@ -31,12 +31,11 @@ public class PicPuzzlePiece : MonoBehaviour
         {
             onPlace = true;
 
-            // The physical piece marks the picture done: it shows the board copy, finalizes the
-            // puzzle and is removed.
-            if (physicalPiece) 
+            // The physical piece marks the picture done once the blocks are in place: it finalizes
+            // the puzzle, shows the board copy and is removed.
+            if (physicalPiece && picPuzzle.FinalizePuzzle()) 
             {
                 pieceInPuzzlebox.SetActive(true);
-                picPuzzle.FinalizePuzzle();
                 Destroy(gameObject);
             }
         }

@@ -77,8 +77,7 @@ public class SwampTrees : MonoBehaviour, IMagical, IDataPersistance
         ass.clip = deadClips[Random.Range(0, deadClips.Length)];
         ass.Play();
 
-        // Passes false to the animator even though dried becomes true below.
-        PlantChange(false);
+        PlantChange(true);
         MasterpieceSingletons.main.spawnObject.SpawnNoPoolParticle("smoke", transform.position, new RaycastHit(), false);
         cooldown = 2;
 

@@ -182,6 +182,7 @@ public class PuzzlesTests : World
         Assert.True(Heard("[sound] bush_wither"));
         Assert.True(Of<SwampTrees>("SwampTree").fireaspect);
         Assert.True(Of<SwampTrees>("SwampTree").dried);
+        Assert.True(Of<Animator>("SwampTree").GetBool("dried"));
 
         Host.RunSeconds(2.1f);
         bush.Witching();
@@ -355,6 +356,11 @@ public class PuzzlesTests : World
         Find("Stone").transform.position = Vector3.zero;
         Of<MovableObject>("Stone").LoadData(data);
         Assert.Equal(data.movableObjects["stone"].position, Find("Stone").transform.position);
+
+        // Stones whose id was left blank get one each.
+        var blank = new MovableObject[2];
+        Host.Build(() => { for (int i = 0; i < 2; i++) blank[i] = Host.Set(Game.Solid("Rock" + i, Vector3.zero).AddComponent<MovableObject>(), "id", ""); });
+        Assert.NotEqual(blank[0].id, blank[1].id);
     }
 
     [Fact]
@@ -396,6 +402,14 @@ public class PuzzlesTests : World
     [Fact]
     public void ThePictureSlidesTogetherButIsDoneOnlyWithItsMissingPiece()
     {
+        // The piece brought before the blocks are in place isn't taken; it is put back down.
+        GoTo("Shelf");
+        Use();
+        Host.TriggerEnter(Find("PictureShard"), Find("GoalD"));
+        Host.Frame();
+        Assert.False(Find("PieceD").activeSelf);
+        Use();
+
         GoTo("Gallery");
         Use();
         PicPuzzle picture = Of<PicPuzzle>("PictureBoard");
@@ -454,6 +468,9 @@ public class PuzzlesTests : World
             int key = Host.Get<int>(harp, "pickedKey");
             Assert.True(Find("QTE " + HarpKeys[key - 1]).activeSelf);
             Host.Press("Player/" + HarpKeys[key - 1]);
+            Host.Frame();
+            // A stray key in the pause after a right note changes nothing.
+            Host.Press("Player/" + HarpKeys[key % 9]);
             Host.RunSeconds(0.6f);
             Assert.True(Heard("[sound] harp_note" + i));
         }
