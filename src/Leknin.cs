@@ -48,13 +48,15 @@ public class Leknin : MonoBehaviour, IMagical, IDataPersistance
             // done guards the automatic reversal so it runs once per timed period.
             if (cooldown <= 0 && !done)
             {
-                // Forces open so the Witching call below takes the sink branch.
+                // Forces open and canDo so the Witching call below takes the sink branch.
                 open = true;
+                canDo = true;
                 Witching();
                 done = true;
             }
 
-            // canDo reopens after the cooldown, limiting spells to one every 2 seconds.
+            // canDo reopens after the cooldown, limiting spells to one every 2 seconds (a timed rise
+            // holds them till it goes back).
             if (!canDo && cooldown <= 0)
             {
                 canDo = true;
@@ -77,7 +79,7 @@ public class Leknin : MonoBehaviour, IMagical, IDataPersistance
                 part.Stop();
                 if (timed)
                 {
-                    // This timed cooldown is overwritten by the fixed 2 seconds set below.
+                    // Kept below unless shorter than the 2 seconds between spells.
                     cooldown = timedTime;
                     done = false;
                 }
@@ -89,7 +91,7 @@ public class Leknin : MonoBehaviour, IMagical, IDataPersistance
 
 
             canDo = false;
-            cooldown = 2;
+            cooldown = Mathf.Max(cooldown, 2);
         }
     }
 

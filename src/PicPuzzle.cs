@@ -262,13 +262,14 @@ public class PicPuzzle : MonoBehaviour, IInteractable, IDataPersistance
         else
         {
             // Each of these lambdas is a new delegate, so the -= lines detach nothing; the
-            // handlers stop only through Disable below.
+            // handlers stop only through Disable below, and the set is then disposed.
             controlls.Player.Move.performed -= x => NavigateSelection(x.ReadValue<Vector2>(), Vector3.zero, true);
             controlls.Player.Jump.performed -= x => movingBlock = true;
             controlls.UI.Pause.performed -= x => Activate();
             controlls.Player.HoldObject.performed -= x => Activate();
 
             controlls.Disable();
+            controlls.Dispose();
         }
     }
 

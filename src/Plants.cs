@@ -66,7 +66,7 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
     public void Witching()
     {
         // A missing id is generated at runtime, so that id changes on each run.
-        if (id == null)
+        if (string.IsNullOrEmpty(id))
         {
             GenerateGuid();
         }
@@ -81,8 +81,7 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
                 dried = false;
                 if (pomegranateTree)
                 {
-                    // This 3 second fruit timer is overwritten by the 2 second cooldown below, so
-                    // the fruit appears after 2 seconds.
+                    // This 3 second fruit timer is kept by the cooldown below.
                     cooldown = 3;
                     done = true;
                 }
@@ -98,8 +97,8 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
 
             ass.Play();
 
-            // Cooldown blocks another spell for 2 seconds.
-            cooldown = 2;
+            // Cooldown blocks another spell for 2 seconds, or till the fruit comes.
+            cooldown = Mathf.Max(cooldown, 2);
         }
     }
 
@@ -159,7 +158,7 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
 
     public void LoadData(GameData data)
     {
-        if (id == null)
+        if (string.IsNullOrEmpty(id))
         {
             return;
         }
@@ -182,6 +181,13 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
         }
         else
         {
+            // Saved alive: one that starts dry or burning is revived.
+            if (data.plants.ContainsKey(id + "-alive") && (dried || fireaspect))
+            {
+                dried = true;
+                fireaspect = false;
+                Witching();
+            }
             return;
         }
     
@@ -189,7 +195,7 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
 
     public void SaveData(GameData data)
     {
-        if (id == null)
+        if (string.IsNullOrEmpty(id))
         {
             return;
         }
@@ -198,11 +204,16 @@ public class Plants : MonoBehaviour, IMagical, IDataPersistance
         {
             data.plants.Remove(id);
         }
+        data.plants.Remove(id + "-alive");
 
         if (dried)
         {
             // Stores whether it was burning, so a load can restart the fire.
             data.plants.Add(id, fireaspect);
+        }
+        else
+        {
+            data.plants.Add(id + "-alive", false);
         }
     }
 }

@@ -225,10 +225,16 @@ public class PuzzlesTests : World
         Assert.False(Of<Animator>("TreeLeaves").GetBool("leafs"));
         Assert.True(Heard("[sound] pomegranatetree_bloom"));
         Assert.False(Saved("PomegranateTree").plants.ContainsKey("pomegranatetree"));
+        Host.Press("System/Quicksave");
+        Host.RunFrames(2);
+        Host.Press("System/Quickload");
+        Host.RunFrames(3);
+        tree = Of<Plants>("PomegranateTree");
+        Assert.False(tree.dried);
 
         Cast();
         Assert.False(tree.dried);
-        Host.RunSeconds(2f);
+        Host.RunSeconds(3f);
         Assert.True(Find("Pomegranate").activeSelf);
         Cast();
         Assert.True(tree.dried);
@@ -246,14 +252,18 @@ public class PuzzlesTests : World
         Assert.True(Of<Animator>("SwampTree").GetBool("dried"));
         Assert.True(Heard("[sound] swamp_wither"));
 
-        // Loading the scene sank the leknin, which then rests for 2 s.
+        // The leknin rises at once: nothing holds it down from the start.
         GoTo("Lilies");
-        Host.RunSeconds(2f);
         Cast();
         Assert.True(Of<Animator>("Leknin").GetBool("Open"));
         Assert.False(Find("LekninBubbles").GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Heard("[sound] leknin_float"));
         Assert.True(Saved("Leknin").plants.ContainsKey("leknin"));
+        // It goes back on its own after its 5 s.
+        Host.RunSeconds(4.5f);
+        Assert.True(Of<Animator>("Leknin").GetBool("Open"));
+        Host.RunSeconds(0.5f);
+        Assert.False(Of<Animator>("Leknin").GetBool("Open"));
 
         GoTo("Meadow");
         Cast();

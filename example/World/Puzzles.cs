@@ -205,7 +205,7 @@ public static partial class Game
 
         GameObject leknin = Solid("Leknin", Spot("Lilies") + Ahead(3), 1);
         Add<Leknin>(leknin, "anim", leknin.AddComponent<Animator>(), "part", Particles(leknin, "LekninBubbles"), "hintPart", Particles(leknin, "Hint"),
-            "id", "leknin");
+            "id", "leknin", "timed", true, "timedTime", 5f);
         GameObject flower = Solid("Flower", Spot("Meadow") + Ahead(3), 1);
         Add<Jumppad>(flower, "anim", flower.AddComponent<Animator>(), "closed", true, "hintPart", Particles(flower, "Hint"),
             "hintPart_small", Particles(flower, "Pollen"));
