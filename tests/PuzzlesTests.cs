@@ -182,6 +182,7 @@ public class PuzzlesTests : World
         Assert.True(Heard("[sound] bush_wither"));
         Assert.True(Of<SwampTrees>("SwampTree").fireaspect);
         Assert.True(Of<SwampTrees>("SwampTree").dried);
+        Assert.True(Of<Animator>("SwampTree").GetBool("dried"));
 
         Host.RunSeconds(2.1f);
         bush.Witching();
@@ -224,10 +225,16 @@ public class PuzzlesTests : World
         Assert.False(Of<Animator>("TreeLeaves").GetBool("leafs"));
         Assert.True(Heard("[sound] pomegranatetree_bloom"));
         Assert.False(Saved("PomegranateTree").plants.ContainsKey("pomegranatetree"));
+        Host.Press("System/Quicksave");
+        Host.RunFrames(2);
+        Host.Press("System/Quickload");
+        Host.RunFrames(3);
+        tree = Of<Plants>("PomegranateTree");
+        Assert.False(tree.dried);
 
         Cast();
         Assert.False(tree.dried);
-        Host.RunSeconds(2f);
+        Host.RunSeconds(3f);
         Assert.True(Find("Pomegranate").activeSelf);
         Cast();
         Assert.True(tree.dried);
@@ -245,14 +252,18 @@ public class PuzzlesTests : World
         Assert.True(Of<Animator>("SwampTree").GetBool("dried"));
         Assert.True(Heard("[sound] swamp_wither"));
 
-        // Loading the scene sank the leknin, which then rests for 2 s.
+        // The leknin rises at once: nothing holds it down from the start.
         GoTo("Lilies");
-        Host.RunSeconds(2f);
         Cast();
         Assert.True(Of<Animator>("Leknin").GetBool("Open"));
         Assert.False(Find("LekninBubbles").GetComponent<ParticleSystem>().isPlaying);
         Assert.True(Heard("[sound] leknin_float"));
         Assert.True(Saved("Leknin").plants.ContainsKey("leknin"));
+        // It goes back on its own after its 5 s.
+        Host.RunSeconds(4.5f);
+        Assert.True(Of<Animator>("Leknin").GetBool("Open"));
+        Host.RunSeconds(0.5f);
+        Assert.False(Of<Animator>("Leknin").GetBool("Open"));
 
         GoTo("Meadow");
         Cast();
@@ -355,6 +366,11 @@ public class PuzzlesTests : World
         Find("Stone").transform.position = Vector3.zero;
         Of<MovableObject>("Stone").LoadData(data);
         Assert.Equal(data.movableObjects["stone"].position, Find("Stone").transform.position);
+
+        // Stones whose id was left blank get one each.
+        var blank = new MovableObject[2];
+        Host.Build(() => { for (int i = 0; i < 2; i++) blank[i] = Host.Set(Game.Solid("Rock" + i, Vector3.zero).AddComponent<MovableObject>(), "id", ""); });
+        Assert.NotEqual(blank[0].id, blank[1].id);
     }
 
     [Fact]
@@ -396,6 +412,14 @@ public class PuzzlesTests : World
     [Fact]
     public void ThePictureSlidesTogetherButIsDoneOnlyWithItsMissingPiece()
     {
+        // The piece brought before the blocks are in place isn't taken; it is put back down.
+        GoTo("Shelf");
+        Use();
+        Host.TriggerEnter(Find("PictureShard"), Find("GoalD"));
+        Host.Frame();
+        Assert.False(Find("PieceD").activeSelf);
+        Use();
+
         GoTo("Gallery");
         Use();
         PicPuzzle picture = Of<PicPuzzle>("PictureBoard");
@@ -454,6 +478,9 @@ public class PuzzlesTests : World
             int key = Host.Get<int>(harp, "pickedKey");
             Assert.True(Find("QTE " + HarpKeys[key - 1]).activeSelf);
             Host.Press("Player/" + HarpKeys[key - 1]);
+            Host.Frame();
+            // A stray key in the pause after a right note changes nothing.
+            Host.Press("Player/" + HarpKeys[key % 9]);
             Host.RunSeconds(0.6f);
             Assert.True(Heard("[sound] harp_note" + i));
         }
