@@ -16,6 +16,7 @@ public class Caves_Barell_Quest : MonoBehaviour, IDataPersistance
     [SerializeField] int objectiveIndex;
 
     bool done;
+    List<Cave_hades_barrels> barrelsOut = new List<Cave_hades_barrels>();
 
     [SerializeField] GameObject sequence_charon2;
     [SerializeField] Charon charon;
@@ -29,11 +30,13 @@ public class Caves_Barell_Quest : MonoBehaviour, IDataPersistance
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Cave_hades_barrels>() != null)
+        Cave_hades_barrels barrel = other.GetComponent<Cave_hades_barrels>();
+        if (barrel != null)
         {
-            if(!done)
+            // Each barrel counts once, however often it leaves.
+            if(!done && !barrelsOut.Contains(barrel))
             {
-                // Each barrel exit counts, so one barrel leaving twice also reaches zero.
+                barrelsOut.Add(barrel);
                 barrelCount--;
                 if(barrelCount < 1)
                 {

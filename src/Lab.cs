@@ -15,8 +15,7 @@ public class Lab : MonoBehaviour
     private void OnTriggerEnter(Collider other) {
         if (other.CompareTag("Ingredient")) {
             part.Play();
-            // The count has no upper bound, so waterMat needs an entry for every count that can
-            // occur or the index goes out of range.
+            // The count has no upper bound; past the last entry of waterMat the last one stays.
             ingredients++;
 
             // The notification repeats for every ingredient from the third on.
@@ -27,7 +26,7 @@ public class Lab : MonoBehaviour
                 MasterpieceSingletons.main.gameManager.Notification(notif);
                 MasterpieceSingletons.main.gameManager.StartNotSequence(false, true);
             }
-            water.material = waterMat[ingredients];
+            water.material = waterMat[Mathf.Min(ingredients, waterMat.Length - 1)];
             
             Destroy(other.gameObject);
         }

@@ -76,9 +76,10 @@ public class Váza : MonoBehaviour, IHoldable, IDataPersistance
         //spawn the reward item, or move the one placed in the scene here and activate it
         if (!objectInMap)
         {
-            if (obj != null)
+            // A reward prefab is spawned by a live break only: a load sets broken before Break, so it
+            // spawns no second reward.
+            if (obj != null && !broken)
             {
-                // A reward prefab is spawned anew each time Break runs.
                 Instantiate(obj, transform.position, Quaternion.identity);
             }
         }
@@ -119,8 +120,8 @@ public class Váza : MonoBehaviour, IHoldable, IDataPersistance
 
     public void LoadData(GameData data)
     {
-        // A vase saved as broken runs Break again on load, reward included, with the scene-placed
-        // reward moved here.
+        // A vase saved as broken runs Break again on load, with the scene-placed reward moved here;
+        // a reward prefab is not spawned again.
         if (data.instabreak_onjects.Contains(id))
         {
             broken = true;

@@ -69,6 +69,11 @@ public class Water : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
+        if (other.CompareTag("ignoreWater"))
+        {
+            return;
+        }
+
         if (other.TryGetComponent<Rigidbody>(out Rigidbody rb))
         {
             if (rb.isKinematic)

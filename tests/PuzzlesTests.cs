@@ -125,6 +125,12 @@ public class PuzzlesTests : World
         Host.Frame();
         Assert.Null(GameObject.Find("Skeleton"));
         Assert.True(Effect("skeleton_gore").isPlaying);
+
+        // Loaded broken, the urn gives no second drachma.
+        Host.Press("System/Quicksave");
+        Host.Press("System/Quickload");
+        Host.RunFrames(3);
+        Assert.Null(GameObject.Find("Drachma(Clone)"));
     }
 
     // ---- fire and light ----
@@ -312,6 +318,11 @@ public class PuzzlesTests : World
                 Assert.False(Find("Flask/Liquid").activeSelf);
             }
         }
+        // A fourth herb is used up too; the brew keeps its last colour.
+        Host.Build(() => Game.Loose("Herb4", Vector3.zero).tag = "Ingredient");
+        Host.TriggerEnter(Find("Herb4"), Find("Cauldron"));
+        Host.Frame();
+        Assert.Null(GameObject.Find("Herb4"));
         Assert.StartsWith("Brew 3", Of<MeshRenderer>("Brew").material.name);
         Assert.True(Heard("Mixture seems to be done, what will I carry it in?"));
 
@@ -329,6 +340,16 @@ public class PuzzlesTests : World
         Assert.True(Of<ParticleSystem>("Fountain").isPlaying);
         Host.ParticleCollide(Find("Fountain"), Find("Channel"));
         Assert.True(Of<MeshRenderer>("ChannelWater").enabled);
+    }
+
+    [Fact]
+    public void ABodyTheWaterIgnoresStaysWhereItFloats()
+    {
+        GoTo("Quarry");
+        Host.Build(() => Game.Loose("Raft", Find("Pool").transform.position).tag = "ignoreWater");
+        Host.TriggerEnter(Find("Raft"), Find("Pool"));
+        Host.TriggerStay(Find("Raft"), Find("Pool"));
+        Assert.Equal(Find("Pool").transform.position, Find("Raft").transform.position);
     }
 
     // ---- moving things ----
