@@ -55,11 +55,11 @@ public class Chain : MonoBehaviour, IMagical, IDataPersistance
 
     public void LoadData(GameData data)
     {
-        // Loading calls Break, so the sound and particles play again on load.
+        // A chain saved broken is hidden at once, without the break's sound and particles.
         if (data.instabreak_onjects.Contains(id))
         {
             destroyed = true;
-            Break();
+            SwitchOffObject();
         }
     }
 

@@ -25,13 +25,14 @@ public class Fire : MonoBehaviour
         {
             if (!flameable.cookable)
             {
-                // The coroutine runs on this Fire, so disabling or destroying the fire stops the
-                // burning.
-                StartCoroutine(flameable.Burning());
+                // The coroutine runs on the flameable, so putting it out stops the burning.
+                flameable.StartCoroutine(flameable.Burning());
             }
             else
             {
-                StartCoroutine(flameable.Cooking());
+                // Cooking never sets burns, so a new touch restarts the one cooking wait.
+                flameable.StopAllCoroutines();
+                flameable.StartCoroutine(flameable.Cooking());
             }
         }
         
