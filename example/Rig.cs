@@ -69,7 +69,8 @@ public static partial class Game
 
         Add<CameraHolderElements>(holder, "powerUpLight", Obj("PowerUpLight", holder).AddComponent<Light>(),
             "damagePart", Particles(holder, "DamageParticles"), "headBobAnimator", second.AddComponent<Animator>());
-        Add<HoldObjects>(holder, "holdParent", holdParent.transform, "movCam", look, "sensX", 30f, "sensY", 30f);
+        Add<HoldObjects>(holder, "holdParent", holdParent.transform, "movCam", look, "sensX", 30f, "sensY", 30f,
+            "rotate_autoAlign", true);
         Add<MoveCamera>(holder, "cameraPosition", head.transform, "anim", holder.AddComponent<Animator>(),
             "playerRb", player.GetComponent<Rigidbody>());
         return player;

@@ -177,9 +177,9 @@ public class Gun : MonoBehaviour, IInputBinds
                 timeSinceLastShot = 0;
 
                 cooldown = 0;
-                flashingA = true;
-
             }
+            // Set on every call, so a Flash let go before the fire-rate interval still times out.
+            flashingA = true;
         }
 
         if(!flashingS)
@@ -229,18 +229,19 @@ public class Gun : MonoBehaviour, IInputBinds
 
         Color.RGBToHSV(flash_color, out float Hue, out float S, out float V);
         Hue += hueIndex;
-        // Wraps hue into 0..1, as HSVToRGB expects.
-        Hue %= 1;
+        // Wraps hue into 0..1, as HSVToRGB expects, negative offsets included.
+        Hue = Mathf.Repeat(Hue, 1);
 
-        flash_color = Color.HSVToRGB(Hue, S, V, false);
+        // flash_color stays the base colour that hueIndex, the whole offset so far, shifts.
+        Color color = Color.HSVToRGB(Hue, S, V, false);
 
         foreach (var part in flash_parts)
         {
             var main = part.main;
-            main.startColor = flash_color;
+            main.startColor = color;
         }
 
-        flashlight_Light.color = flash_color;
+        flashlight_Light.color = color;
     }
     private Vector3 GetShootingDirection()
     {
@@ -287,10 +288,9 @@ public class Gun : MonoBehaviour, IInputBinds
         c.Player.Flash.started += x => flashing = true;
         c.Player.Flash.canceled += x => flashing = false;
 
-        // Color change is subscribed before scrollValue is stored, so each change uses the
-        // previous scroll event's value.
-        c.Player.WeaponScroll.performed += x => ChangeFlashColor();
-
+        // scrollValue is stored before the colour change, so each change uses its own event's value.
         c.Player.WeaponScroll.performed += x => scrollValue = x.ReadValue<Vector2>();
+
+        c.Player.WeaponScroll.performed += x => ChangeFlashColor();
     }
 }

@@ -124,7 +124,8 @@ public class HoldObjects : MonoBehaviour, IInputBinds
                     // hit.transform is the attached Rigidbody's object when there is one, so a
                     // compound object is taken by its body rather than by the child collider.
                     PickupObject(hit.transform.gameObject);
-                    holdingObject = true;
+                    // Only an object with a Rigidbody is taken.
+                    holdingObject = heldObj != null;
                 }
                 else if(!holdable_bool.isHoldable() && interactable_bool != null && interactable_bool.Interactable())
                 {
@@ -185,6 +186,8 @@ public class HoldObjects : MonoBehaviour, IInputBinds
             
             if(autoAlign_coroutine != null)
             StopCoroutine(autoAlign_coroutine);
+            // A stopped alignment no longer blocks manual rotation.
+            autoAligning = false;
 
             throwObj = throwObject;
             

@@ -39,6 +39,13 @@ public class Item : MonoBehaviour, IInteractable, IDataPersistance
             
             transform.parent.gameObject.SetActive(false);
         }
+        else
+        {
+            // Any other item goes to the inventory, as its saved id hides it again on load.
+            MasterpieceSingletons.main.inventory.Add(theItem);
+
+            transform.parent.gameObject.SetActive(false);
+        }
 
         // Every pickup plays one of three grab sounds, 1 to 3.
         int rand = UnityEngine.Random.Range(1, 4);

@@ -126,14 +126,14 @@ public class PlayerMovementAdvanced : MonoBehaviour, IDataPersistance, IInputBin
             if (grounded)
             {
                 rb.drag = groundDrag;
-                // airCooldown counts seconds airborne. A landing after more than 1 second plays
-                // the fall sound once.
+                // airCooldown counts seconds of the last time airborne, restarting at each landing.
+                // A landing after more than 1 second plays the fall sound once.
                 if (airCooldown > 1 && !fallPlayed)
                 {
                     MasterpieceSingletons.main.audioManager.Play("fall");
                     fallPlayed = true;
-                    airCooldown = 0;
                 }
+                airCooldown = 0;
             }
             else
             {
@@ -271,7 +271,8 @@ public class PlayerMovementAdvanced : MonoBehaviour, IDataPersistance, IInputBin
 
     private bool OnSlope()
     {
-        if (Physics.Raycast(transform.position, Vector3.down, out slopeHit, (int)whatIsGround))
+        // Reaches just past the feet (half the player's height and 0.3), on the ground layers only.
+        if (Physics.Raycast(transform.position, Vector3.down, out slopeHit, playerHeight * 0.5f + 0.3f, whatIsGround))
         {
             if (grounded)
             {

@@ -119,14 +119,10 @@ public class Viewmodel : MonoBehaviour, IInputBinds
                 }
                 else
                 {
-                    // An unobtained target moves the index forward, so a later i in the loop can
-                    // match. With 4 weapons and slot 1 unobtained, the target becomes 3. If
+                    // An unobtained target moves the index forward one slot, so the next i in the
+                    // loop can match. With 4 weapons and slot 1 unobtained, the target becomes 2. If
                     // nothing matches, the weapon stays the same.
                     index += 1;
-                    if(index < weapons.Length)
-                    {
-                        index += 1;
-                    }
                 }
 
                 

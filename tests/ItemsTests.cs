@@ -55,9 +55,14 @@ public class ItemsTests : World
     }
 
     [Fact]
-    public void CoinIsTakenHiddenAndCountedInTheInventory()
+    public void CoinIsTakenHiddenAndCountedInTheInventoryAndAnotherItemListed()
     {
         Start();
+        Aim(Game.PoppyHeading);
+        Use();
+        Assert.Equal(new[] { Main.itemDatabase.items[3] }, Inventory.items);
+        Assert.False(Find("ForestPoppy").activeSelf);
+
         Aim(Game.CoinHeading);
         Use();
 

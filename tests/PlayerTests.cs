@@ -231,6 +231,22 @@ public class PlayerTests : World
         Host.RunFrames(20);
         Assert.False(light.gameObject.activeSelf);
         Assert.False(Hands.GetBool("Flashing"));
+
+        // Tapped right after a shot, within the fire rate, the light still goes out.
+        Host.Hold("Player/Fire");
+        Host.Frame();
+        Host.Release("Player/Fire");
+        Host.Hold("Player/Flash");
+        Host.Frame();
+        Host.Release("Player/Flash");
+        Host.RunFrames(20);
+        Assert.False(light.gameObject.activeSelf);
+
+        // Scrolled far down, the hue goes round the wheel and the light keeps its brightness.
+        for (int i = 0; i < 500; i++) Host.Press("Player/WeaponScroll", new Vector2(0, -120));
+        Color.RGBToHSV(light.color, out float hue, out _, out float brightness);
+        Assert.Equal(1f, brightness, 3);
+        Assert.Equal(0.812f, hue, 3);
     }
 
     // ---- holding ----
@@ -245,6 +261,13 @@ public class PlayerTests : World
         Transform holdParent = P.holdObjects.holdParent;
         Assert.Equal("Hand", Crosshair(out bool shown));
         Assert.True(shown);
+
+        // The statue, dropped while it still aligns itself, leaves later objects free to rotate.
+        P.playerLook.RotateCamera(0, 0);
+        Press("Player/HoldObject");
+        Assert.Same(holdParent, Find("HoldStatue").transform.parent);
+        Press("Player/HoldObject");
+        P.playerLook.RotateCamera(0, Bay.Heading);
 
         Press("Player/HoldObject");
         Assert.Same(holdParent, crate.transform.parent);
@@ -285,12 +308,16 @@ public class PlayerTests : World
         NewGame();
         Target target = Find("TargetDummy").GetComponent<Target>();
         GoTo("Weapon");
+        Touch("GunGift"); // while the first switch still locks: obtained, not held
+        Host.RunSeconds(0.6f);
+        Press("UI/ScrollWheel", new Vector2(0, 120));
+        Assert.Equal(2, Hands.GetInteger("WeaponIndex")); // past the sword, not obtained
         Host.RunSeconds(0.6f);
         Touch("SwordGift");
         Assert.Equal("Acquired Sword!", Brief);
         Assert.Equal(1, Hands.GetInteger("WeaponIndex"));
         Host.RunSeconds(0.6f);
-        Touch("GunGift");
+        Press("UI/ScrollWheel", new Vector2(0, 120));
         Assert.Equal(2, Hands.GetInteger("WeaponIndex"));
 
         Host.RunSeconds(0.6f);

@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Items, keys and doors: a coin, special items that unlock their doors, the ferryman's god's key,
-/// a weapon pickup, doors (locked, unlockable with a key, closing by themselves), a gate opened by
-/// two pressure plates and a plate that only its stone presses.
+/// Items, keys and doors: a coin and a poppy taken the same way, special items that unlock their
+/// doors, the ferryman's god's key, a weapon pickup, doors (locked, unlockable with a key, closing
+/// by themselves), a gate opened by two pressure plates and a plate that only its stone presses.
 /// The things the player uses stand in a ring around the spawn at the camera's height, each on its
 /// own heading, so turning the camera there aims at it; the plates lie on the ground further off.
 /// </summary>
@@ -12,12 +12,13 @@ public static partial class Game
 {
     /// <summary>Headings (degrees from +z) of the things in the ring around the spawn.</summary>
     public const float AutoDoorHeading = 45, CoinHeading = 90, PotionHeading = 135, HermesHeading = 180,
-        DoorKeyHeading = 225, KeyDoorHeading = 270, SealedDoorHeading = 315;
+        DoorKeyHeading = 225, KeyDoorHeading = 270, SealedDoorHeading = 315, PoppyHeading = 22.5f;
 
     static partial void ItemsWorld(string scene)
     {
         if (scene != "Forest") return;
         Coin("ForestCoin", Heading(CoinHeading, 1.5f));
+        Coin("ForestPoppy", Heading(PoppyHeading, 1.5f), Items[3]);
         SpecialItem("PotionItem", Heading(PotionHeading, 1.5f), Items[1], Door<Door>("PotionDoor", Heading(PotionHeading, 3.5f), "locked", true));
         HermesKey("HermesKey", Heading(HermesHeading, 1.5f), Door<Door>("HermesDoor", Heading(HermesHeading, 3.5f), "locked", true));
         SpecialItem("DoorKeyItem", Heading(DoorKeyHeading, 1.5f), Items[0]);
@@ -42,12 +43,12 @@ public static partial class Game
     public static Vector3 Heading(float heading, float distance)
         => Quaternion.Euler(0, heading, 0) * Vector3.forward * distance + new Vector3(0, 1.6f, 0);
 
-    /// <summary>A coin (item index 4) inside the object it hides when taken.</summary>
-    public static Item Coin(string name, Vector3 position)
+    /// <summary>A coin (item index 4), or the given item at its own index, inside the object it hides when taken.</summary>
+    public static Item Coin(string name, Vector3 position, TheItem item = null)
     {
         GameObject coin = Obj("Coin", Obj(name, null, position));
         Box(coin, Vector3.one * 0.3f);
-        return Add<Item>(coin, "id", name, "itemIndex", 4, "anim", coin.AddComponent<Animator>());
+        return Add<Item>(coin, "id", name, "itemIndex", item != null ? item.id : 4, "theItem", item, "anim", coin.AddComponent<Animator>());
     }
 
     /// <summary>An inventory item lying in the world; taking it unlocks the door, if any.</summary>

@@ -39,6 +39,7 @@ public static partial class Game
 
             Flower("MagicFlower", At(MagicBay, 8));
             Crate("HoldCrate", At(HoldBay, 2.5f));
+            Add<MovableObject>(Crate("HoldStatue", At(HoldBay, 0, 1.6f, 2.5f)), "id", "HoldStatue");
             Mushroom("HealingMushroom", At(MushroomBay, 2), 20);
             Target("TargetDummy", At(WeaponBay, 10));
             WeaponGift("SwordGift", At(WeaponBay, 0, 1, -3), 1);

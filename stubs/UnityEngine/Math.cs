@@ -338,17 +338,19 @@ namespace UnityEngine
         public static Color HSVToRGB(float H, float S, float V, bool hdr)
         {
             if (S == 0f) return new Color(V, V, V);
-            float h = (H - Mathf.Floor(H)) * 6f;
-            int i = (int)h;
+            // As the engine: a hue from -1/6 to 7/6 is taken round the wheel, any other gives black.
+            float h = H * 6f;
+            int i = (int)Mathf.Floor(h);
             float f = h - i, p = V * (1f - S), q = V * (1f - S * f), t = V * (1f - S * (1f - f));
-            switch (i % 6)
+            switch (i)
             {
-                case 0: return new Color(V, t, p);
+                case 0: case 6: return new Color(V, t, p);
                 case 1: return new Color(q, V, p);
                 case 2: return new Color(p, V, t);
                 case 3: return new Color(p, q, V);
                 case 4: return new Color(t, p, V);
-                default: return new Color(V, p, q);
+                case -1: case 5: return new Color(V, p, q);
+                default: return new Color(0f, 0f, 0f);
             }
         }
         public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
