@@ -163,6 +163,9 @@ public static partial class Game
 
         Button newGame = Button(mainMenu, "NewGame", menus.NewGame);
         Button continueGame = Button(mainMenu, "Continue", menus.ContinueGame);
+        // The spinning logo goes to the left of the hovered or selected one of these two.
+        Add<ButtonShowLogo>(newGame.gameObject, "logoPos", Obj("LogoPos", newGame.gameObject, new Vector3(-100, 40, 0)).transform);
+        Add<ButtonShowLogo>(continueGame.gameObject, "logoPos", Obj("LogoPos", continueGame.gameObject, new Vector3(-100, 0, 0)).transform);
         // Both menus open the option panels: the main menu all but Save Game, the pause menu all but the credits.
         for (int i = 0; i < panels.Length; i++)
         {

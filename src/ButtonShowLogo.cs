@@ -28,8 +28,9 @@ public class ButtonShowLogo : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
     private void ShowLogo(bool on)
     {
-        // showlogo is never set here, so it is false by default and every call returns early.
-        if (!showlogo) { return; }
+        // Only the button that shows the logo hides it again.
+        if (!on && !showlogo) { return; }
+        showlogo = on;
         MasterpieceSingletons.main.uIElements.spinningLogo.transform.position = logoPos.position;
         MasterpieceSingletons.main.uIElements.spinningLogo.SetActive(on);
     }

@@ -31,8 +31,7 @@ public class CharacterVoiceover : MonoBehaviour
             StopDabing();
         }
         selectedAs = v.ass;
-        // The pitch is saved before scaling and restored only when the line finishes, so a line
-        // cut short keeps the altered pitch.
+        // The pitch is saved before scaling and restored when the line finishes or is cut short.
         defaultPitch = selectedAs.pitch;
         selectedAs.pitch = pitchMultiplier*selectedAs.pitch;
 
@@ -61,13 +60,13 @@ public class CharacterVoiceover : MonoBehaviour
     {
         selectedAs.Play();
         yield return new WaitForSeconds(selectedAs.clip.length);
-        selectedAs.pitch = defaultPitch;
         StopDabing();
     }
 
     void StopDabing()
     {
         selectedAs.Stop();
+        selectedAs.pitch = defaultPitch;
         // Stopping also cancels the coroutine waiting for the clip end.
         StopAllCoroutines();
         playing = false;

@@ -52,6 +52,7 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
     [HideInInspector] public bool newSideSequence;
     Notification instant_not;
     bool interrupt;
+    Coroutine briefMessage;
     bool not_tab_on;
     bool not_sidetab_on;
     bool not_reset;
@@ -375,7 +376,8 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
             }
         }
         else
-            Notifice(quotes.Dequeue());
+            // A pending instant notification comes before the queue, as when a sequence starts.
+            StartNotSequence(false, newSequence);
 
         if (rapidReset && not_reset)
             not_reset_time = 1.95f;
@@ -412,11 +414,12 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
     public void BriefNotification(string textt, float timee)
     {
         MasterpieceSingletons.main.uIElements.brief.text = textt;
-        StartCoroutine(BriefMessage(timee));
+        if (briefMessage != null)
+            StopCoroutine(briefMessage);
+        briefMessage = StartCoroutine(BriefMessage(timee));
     }
     /// <summary>
-    /// Each call starts its own coroutine, so an earlier, shorter timer can blank a newer message
-    /// early.
+    /// A newer message stops the earlier timer, so each message is blanked after its own time.
     /// </summary>
     IEnumerator BriefMessage(float timme)
     {
@@ -579,8 +582,8 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
         SceneManager.LoadScene(scene_name);
     }
     /// <summary>
-    /// Unlike the string overload, this also starts the async progress loader next to the immediate
-    /// synchronous load.
+    /// Unlike the string overload, this loads through the async progress loader, behind the loading
+    /// screen.
     /// </summary>
     public void LoadScene(int scene_index, bool updatePlayerPosition = true)
     {
@@ -592,8 +595,6 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
 
         BeforeLoadScene?.Invoke();
         StartCoroutine(LoadingProgress(null, scene_index));
-
-        SceneManager.LoadScene(scene_index);
     }
     /// <summary>
     /// Unity's async progress stops at 0.9 until activation is allowed, so 0.9 counts as finished.

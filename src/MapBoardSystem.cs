@@ -88,12 +88,13 @@ public class MapBoardSystem : MonoBehaviour, IInputBinds, IDataPersistance
     }
 
     /// <summary>
-    /// Bound to Pause. It hides the board and brief and resets the flag, but doesn't resume the
-    /// game.
+    /// Bound to Pause. It hides the board and brief and sets the flag so the next press opens the
+    /// board, but doesn't resume the game.
     /// </summary>
     void TurnOffMapBoard()
     {
-        mapBoard.SetActive(mapBoardOpen = false);
+        mapBoard.SetActive(false);
+        mapBoardOpen = true;
         briefObj.SetActive(false);
     }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Persistent hub for the game's managers. Only the first instance survives, and every other script
-/// reaches the managers through main.
+/// Hub for the game's managers, built anew in each scene by its SingletonLoader. Only the first
+/// instance survives, and every other script reaches the managers through main.
 /// </summary>
 public class MasterpieceSingletons : MonoBehaviour
 {

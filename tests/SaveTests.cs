@@ -178,9 +178,12 @@ public class SaveTests : World
         NewGame();
         Inventory.AddCoin(5);
         Host.TriggerEnter(MasterpieceSingletons.main.playerManager.player, Find("ExitLevelTrigger"));
+        // The next map loads once, behind the loading screen, with the game paused.
         Host.RunFrames(3);
+        Assert.Equal(("Forest", true, 0f), (SceneManager.GetActiveScene().name, MasterpieceSingletons.main.uIElements.loading_screen.activeSelf, Time.timeScale));
+        Host.RunSeconds(1);
 
-        Assert.Equal("Hades", SceneManager.GetActiveScene().name);
+        Assert.Equal(("Hades", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
         Assert.Equal(5, Inventory.coins);
         Assert.Equal(Vector3.zero, MasterpieceSingletons.main.playerManager.player.transform.position);
         GameData auto = JsonUtility.FromJson<GameData>(File.ReadAllText(SaveFile("Auto-Save")));
@@ -205,7 +208,7 @@ public class SaveTests : World
         Host.Press("System/Quicksave");
         Host.RunFrames(2);
         Host.TriggerEnter(MasterpieceSingletons.main.playerManager.player, Find("ExitLevelTrigger"));
-        Host.RunFrames(3);
+        Host.RunSeconds(1);
 
         Launch();
         DeleteNewestSlot();
@@ -229,7 +232,7 @@ public class SaveTests : World
         Host.RunFrames(3);
         Inventory.AddCoin(7);
         Host.TriggerEnter(MasterpieceSingletons.main.playerManager.player, Find("ExitLevelTrigger"));
-        Host.RunFrames(3);
+        Host.RunSeconds(1);
 
         Launch();
         Assert.True(Find("MainMenu/Continue").GetComponent<Button>().interactable);

@@ -18,5 +18,13 @@ public class StartTests : World
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
         Assert.True(Cursor.visible);
         Assert.Single(Object.FindObjectsOfType<MasterpieceSingletons>());
+
+        // The spinning logo stands by the selected button, moves to the hovered one and hides as it leaves.
+        GameObject logo = MasterpieceSingletons.main.uIElements.spinningLogo;
+        Assert.Equal((true, Find("MainMenu/Continue/LogoPos").transform.position), (logo.activeSelf, logo.transform.position));
+        Host.PointerEnter(Find("MainMenu/NewGame"));
+        Assert.Equal(Find("MainMenu/NewGame/LogoPos").transform.position, logo.transform.position);
+        Host.PointerExit(Find("MainMenu/NewGame"));
+        Assert.False(logo.activeSelf);
     }
 }
