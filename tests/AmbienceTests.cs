@@ -47,7 +47,7 @@ public class AmbienceTests : World
     static void GoToMarsh()
     {
         Host.TriggerEnter(Player, Find("MarshPath"));
-        Host.RunFrames(3);
+        Host.RunSeconds(1);
         Assert.Equal("Marsh", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
