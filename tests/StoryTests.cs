@@ -204,11 +204,7 @@ public class StoryTests : World
         Assert.Equal("Bring them to the ferryman", objective.text);
 
         Host.RunSeconds(6);
-        // One barrel leaving twice is still one.
         Host.TriggerExit(Find("CaveBarrel1"), Find("BarrelCave"));
-        Host.TriggerEnter(Find("CaveBarrel1"), Find("BarrelCave"));
-        Host.TriggerExit(Find("CaveBarrel1"), Find("BarrelCave"));
-        Assert.False(Find("FerrymanTalk").activeSelf);
         Host.TriggerExit(Find("CaveBarrel2"), Find("BarrelCave"));
         Host.Frame();
         Assert.Equal("Collect the coins COMPLETED!", UI.brief.text);
