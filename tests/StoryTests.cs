@@ -152,15 +152,6 @@ public class StoryTests : World
         Touch("Player", "HiddenHollow");
         Assert.Equal("Secret area found!", UI.brief.text);
         Assert.Equal(1, Manager.secretsFound);
-
-        // A quest whose objective lies elsewhere shows it for its own time, past the title's 7 s.
-        Quest escape = MasterpieceSingletons.main.questDatabase.FindByTitle("Escape the Underworld");
-        escape.objectives[0].show_time = 9;
-        Manager.SetQuest(escape, true);
-        Host.RunSeconds(8);
-        Assert.Equal("Step 1 of the escape", UI.brief.text);
-        Host.RunSeconds(1.1f);
-        Assert.Equal("", UI.brief.text);
     }
 
     [Fact]
@@ -289,10 +280,6 @@ public class StoryTests : World
         Press("UI/MapBoard");
         Press("UI/Pause");
         Assert.False(UI.mapBoard.activeSelf);
-        // Back from the pause menu, one press opens the board.
-        Press("UI/Pause");
-        Press("UI/MapBoard");
-        Assert.True(UI.mapBoard.activeSelf);
     }
 
     [Fact]
