@@ -17,7 +17,7 @@ public class MapBoardSystem : MonoBehaviour, IInputBinds, IDataPersistance
     [SerializeField] GameObject mapBoard;
     [SerializeField] Image main_map;
     [SerializeField] Image local_map;
-    bool mapBoardOpen = false;
+    bool mapBoardClosed = false;
     bool localMapOpen = false;
 
     [SerializeField] GameObject briefObj;
@@ -67,7 +67,7 @@ public class MapBoardSystem : MonoBehaviour, IInputBinds, IDataPersistance
         // When something else has paused the game and the board is hidden, the key does nothing.
         if (MasterpieceSingletons.main.gameManager.gamePaused && !mapBoard.gameObject.activeSelf) return;
 
-        if (!mapBoardOpen)
+        if (!mapBoardClosed)
         {
             // The integer Random.Range excludes its max: (1, 3) picks clip 1 or 2, and (1, 4)
             // picks 1 to 3.
@@ -83,8 +83,8 @@ public class MapBoardSystem : MonoBehaviour, IInputBinds, IDataPersistance
 
         briefText.text = allBrief;
 
-        mapBoard.SetActive(mapBoardOpen);
-        mapBoardOpen = !mapBoardOpen;
+        mapBoard.SetActive(mapBoardClosed);
+        mapBoardClosed = !mapBoardClosed;
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public class MapBoardSystem : MonoBehaviour, IInputBinds, IDataPersistance
     void TurnOffMapBoard()
     {
         mapBoard.SetActive(false);
-        mapBoardOpen = true;
+        mapBoardClosed = true;
         briefObj.SetActive(false);
     }
 
