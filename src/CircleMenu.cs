@@ -27,7 +27,7 @@ public class CircleMenu : MonoBehaviour, IInputBinds
     {
         // Releasing the radial menu with nothing highlighted brings back the classic HUD and
         // crosshair.
-        bool DestroyASE = (selected_menu_index == 0 && open == false);
+        bool showClassicHud = (selected_menu_index == 0 && open == false);
         if (MasterpieceSingletons.main.gameManager.gamePaused)
         {
             MasterpieceSingletons.main.gameManager.ResumeGame();
@@ -36,7 +36,7 @@ public class CircleMenu : MonoBehaviour, IInputBinds
         MasterpieceSingletons.main.gameManager.PlayerLookToggle(!open, true, true);
 
         // The same index opened twice in a row closes the item, through the menuOn check.
-        OpenInvItem(selected_menu_index, DestroyASE, radialMenu);
+        OpenInvItem(selected_menu_index, showClassicHud, radialMenu);
 
         if (open == true & radialMenu == true)
         {
