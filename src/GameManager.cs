@@ -151,9 +151,9 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
         PlayerLookToggle(true, true, true);
         Time.timeScale = setTimeScale;
     }
-    public void SetTimeScale(float x)
+    public void SetTimeScale(float timeScale)
     {
-        setTimeScale = x;
+        setTimeScale = timeScale;
     }
     /// <summary>
     /// on true locks and hides the cursor, on false frees and shows it. Weapon sway and bob are
