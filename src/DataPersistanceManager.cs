@@ -95,8 +95,7 @@ public class DataPersistanceManager : MonoBehaviour, IInputBinds {
             reader.Close();
         }
 
-        SettingsData loadedData = JsonUtility.FromJson<SettingsData>(fileContents);
-        return loadedData;
+        return JsonUtility.FromJson<SettingsData>(fileContents);
     }
 
     public SettingsData ResetDefaultSettings() {
@@ -119,9 +118,7 @@ public class DataPersistanceManager : MonoBehaviour, IInputBinds {
         texture.Apply();
 
         // Create a Sprite using the loaded Texture2D
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-
-        return sprite;
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
     }
 
     public void SaveSettings(SettingsData settings_data) {
@@ -243,10 +240,7 @@ public class DataPersistanceManager : MonoBehaviour, IInputBinds {
     private List<IDataPersistance> FindAllDataPersistanceObjects() { 
         
         
-        IEnumerable<IDataPersistance> dataPersistanceObjects = FindObjectsOfType<MonoBehaviour>
-            (true).OfType<IDataPersistance>();
-
-        return new List<IDataPersistance>(dataPersistanceObjects);
+        return new List<IDataPersistance>(FindObjectsOfType<MonoBehaviour>(true).OfType<IDataPersistance>());
         
         
         
@@ -364,8 +358,7 @@ public class DataPersistanceManager : MonoBehaviour, IInputBinds {
         }
         string fileName = "TempProcess.txt";
         using (StreamWriter writer = File.CreateText(Path.Combine(path, fileName))) {
-            string dataToStore = JsonUtility.ToJson(temp, true);
-            writer.Write(dataToStore);
+            writer.Write(JsonUtility.ToJson(temp, true));
             writer.Close();
         }
     }

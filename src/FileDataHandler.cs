@@ -110,8 +110,7 @@ public class FileDataHandler
 
     public string GetLoadableSceneFromProfileId(string profileId)
     {
-        GameData data = Load(profileId);
-        return data?.scene_name;
+        return Load(profileId)?.scene_name;
     }
 
     private string EncryptDecrypt(string data)
