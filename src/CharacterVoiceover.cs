@@ -75,8 +75,7 @@ public class CharacterVoiceover : MonoBehaviour
     void SetupVoiceoverDatabase()
     {
         actorsAvailable = new Dictionary<string, VoiceoverActor>();
-        var objects = GameObject.FindGameObjectsWithTag("Voiceover");
-        foreach (GameObject o in objects)
+        foreach (GameObject o in GameObject.FindGameObjectsWithTag("Voiceover"))
         {
             VoiceoverActor v = o.GetComponent<VoiceoverActor>();
             // Two actors with the same name make Add throw.
