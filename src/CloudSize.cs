@@ -14,8 +14,7 @@ public class CloudSIze : MonoBehaviour
         // One random uniform size, with y scaled by yMulti. Size 2 and yMulti 0.5 gives a scale of
         // (2, 1, 2).
         float size = Random.Range(minSize, maxSize);
-        Vector3 sizee = new Vector3(size, size * yMulti, size);
-        this.transform.localScale = sizee;
+        this.transform.localScale = new Vector3(size, size * yMulti, size);
     }
 
     void Update()
