@@ -41,7 +41,7 @@ public class MusicManager : MonoBehaviour
         // Ends any fade and the running playlist chain, so only one chain plays at a time.
         StopAllCoroutines();
 
-        SceneMusic sc = Array.Find(sceneMusic, SceneMusic => SceneMusic.name == name);
+        SceneMusic sc = Array.Find(sceneMusic, music => music.name == name);
 
         if(sc == null)
         {
