@@ -112,8 +112,7 @@ public class MusicManager : MonoBehaviour
     MusicClip PickSong(SceneMusic music)
     {
         // clips must not be empty.
-        MusicClip song = music.clips[UnityEngine.Random.Range(0, music.clips.Length)];
-        return song;
+        return music.clips[UnityEngine.Random.Range(0, music.clips.Length)];
     }
 
     IEnumerator PlayMusic(SceneMusic music, MusicClip songg = null)
