@@ -591,8 +591,6 @@ public class SettingsManager : MonoBehaviour
         // entry of Screen.resolutions; an index at or past its count throws.
         Resolution res = invertResolutionArray[resolutionIndex];
 
-        string a = res_options[resolutionIndex];
-
         Debug.Log("setup resolution:: " + res.ToString());
 
         // Keeps whatever fullscreen state is current, so SetDisplayMode must run before this in
@@ -614,11 +612,9 @@ public class SettingsManager : MonoBehaviour
 
         invertResolutionArray = new List<Resolution>();
 
-        int endL = resolutions.Length;
-
         //first you were doing that from bottom to top beacuse i wasnt haacking the system back then when i wrote this code, but unfortunetly top to bottom was better
         //KEEP THIS TOP TO BOTTOM CHECK _ !!!!!_!!!!_________ IT WAS INVERTED AT FIRST
-        for (int i = endL - 1; i >= 0; i--)
+        for (int i = resolutions.Length - 1; i >= 0; i--)
         {
             res = resolutions[i].width.ToString() + " × " + resolutions[i].height.ToString();
 
