@@ -168,9 +168,9 @@ public class MenuStateMachine : MonoBehaviour, IDataPersistance, IInputBinds
 
     public void CloseMenus()
     {
-        foreach (GameObject i in menuOptionsUI)
+        foreach (GameObject menu in menuOptionsUI)
         {
-            i.SetActive(false);
+            menu.SetActive(false);
         }
         consoleMenuOn = false;
     }
