@@ -15,9 +15,9 @@ public class RenderFeatureToggler : MonoBehaviour
 
     private void Update()
     {
-        foreach (var feature in renderFeatures)
+        foreach (var toggle in renderFeatures)
         {
-            feature.feature.SetActive(feature.isEnabled);
+            toggle.feature.SetActive(toggle.isEnabled);
         }
     }
 }
