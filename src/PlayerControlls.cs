@@ -58,11 +58,11 @@ public class PlayerControlls : global::System.IDisposable
         {
             // Look and Move pass every change through, the one back to rest too: their scripts keep the
             // last performed value.
-            InputAction a = (asset.FindActionMap(map) ?? asset.AddActionMap(map)).AddAction(action,
+            InputAction inputAction = (asset.FindActionMap(map) ?? asset.AddActionMap(map)).AddAction(action,
                 value == null ? InputActionType.Button : action is "Look" or "Move" ? InputActionType.PassThrough : InputActionType.Value,
                 expectedControlLayout: value);
-            a.AddBinding(new InputBinding { path = keyboardMouse, groups = "KeyboardMouse", id = BindingId(map + "/" + action + "/0") });
-            a.AddBinding(new InputBinding { path = gamepad, groups = "Gamepad", id = BindingId(map + "/" + action + "/1") });
+            inputAction.AddBinding(new InputBinding { path = keyboardMouse, groups = "KeyboardMouse", id = BindingId(map + "/" + action + "/0") });
+            inputAction.AddBinding(new InputBinding { path = gamepad, groups = "Gamepad", id = BindingId(map + "/" + action + "/1") });
         }
     }
 
