@@ -41,7 +41,7 @@ public class MusicManager : MonoBehaviour
         // Ends any fade and the running playlist chain, so only one chain plays at a time.
         StopAllCoroutines();
 
-        SceneMusic sc = Array.Find(sceneMusic, SceneMusic => SceneMusic.name == name);
+        SceneMusic sc = Array.Find(sceneMusic, music => music.name == name);
 
         if(sc == null)
         {
@@ -112,8 +112,7 @@ public class MusicManager : MonoBehaviour
     MusicClip PickSong(SceneMusic music)
     {
         // clips must not be empty.
-        MusicClip song = music.clips[UnityEngine.Random.Range(0, music.clips.Length)];
-        return song;
+        return music.clips[UnityEngine.Random.Range(0, music.clips.Length)];
     }
 
     IEnumerator PlayMusic(SceneMusic music, MusicClip songg = null)
