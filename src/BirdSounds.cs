@@ -18,7 +18,7 @@ public class BirdSounds : MonoBehaviour
     /// The current voice pool, swapped by Sing. The running loop reads it on each pick, so a swap
     /// takes effect at the next clip.
     /// </summary>
-    AudioClip[] ass;
+    AudioClip[] voiceClips;
     [SerializeField]
     private AudioSource speakAss;
     [SerializeField]
@@ -28,36 +28,36 @@ public class BirdSounds : MonoBehaviour
     bool running = false;
     Coroutine flyLoop;
 
-    void SetClip(AudioClip[] ac, AudioSource asss)
+    void SetClip(AudioClip[] clips, AudioSource asss)
     {
-        int index = Random.Range(0, ac.Length);
-        asss.clip = ac[index];
+        int index = Random.Range(0, clips.Length);
+        asss.clip = clips[index];
         asss.Play();
 
         // Each voice clip is followed by a pause as long as the clip, because the wait below is
         // twice its length.
-        StartCoroutine(StartClip(index, ass));
+        StartCoroutine(StartClip(index, voiceClips));
     }
 
-    IEnumerator StartClip(int index, AudioClip[] acc)
+    IEnumerator StartClip(int index, AudioClip[] clips)
     {
-        yield return new WaitForSeconds(acc[index].length * 2);
-        SetClip(ass, speakAss);
+        yield return new WaitForSeconds(clips[index].length * 2);
+        SetClip(voiceClips, speakAss);
     }
 
-    void SetFlyClip(AudioClip[] ac, AudioSource asss)
+    void SetFlyClip(AudioClip[] clips, AudioSource asss)
     {
-        int index = Random.Range(0, ac.Length);
-        asss.clip = ac[index];
+        int index = Random.Range(0, clips.Length);
+        asss.clip = clips[index];
         asss.Play();
 
         flyLoop = StartCoroutine(StartFlyClip(index, flyClips));
     }
 
-    IEnumerator StartFlyClip(int index, AudioClip[] acc)
+    IEnumerator StartFlyClip(int index, AudioClip[] clips)
     {
         // Once flying is false, the flight loop ends after the current clip.
-        yield return new WaitForSeconds(acc[index].length);
+        yield return new WaitForSeconds(clips[index].length);
 
         if(flying)
         {
@@ -89,16 +89,16 @@ public class BirdSounds : MonoBehaviour
     {
         if(cured)
         {
-            ass = singClips;
+            voiceClips = singClips;
         }
         else
         {
-            ass = hurtClips;
+            voiceClips = hurtClips;
         }
 
         if(!running)
         {
-            SetClip(ass, speakAss);
+            SetClip(voiceClips, speakAss);
             running = true;
         }
     }
