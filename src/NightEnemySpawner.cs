@@ -47,24 +47,24 @@ public class NightEnemySpawner : MonoBehaviour
                 if (Vector3.Distance(hit.point, player.transform.position) < 75) return;
                 if (hit.collider.gameObject.tag != "NoSpawn")
                 {
-                    GameObject prefab = Instantiate(enemies[Random.Range(0, enemies.Count)], hit.point, Quaternion.Euler(0, Random.Range(0f, 360f), 0));
-                    spawnedEnemies.Add(prefab);
+                    GameObject enemy = Instantiate(enemies[Random.Range(0, enemies.Count)], hit.point, Quaternion.Euler(0, Random.Range(0f, 360f), 0));
+                    spawnedEnemies.Add(enemy);
                 }
             }
         }
 
         for (int i = 0; i < spawnedEnemies.Count; i++)
         {
-            GameObject o = spawnedEnemies[i];
-            float distance = (o.transform.position - player.transform.position).magnitude;
+            GameObject enemy = spawnedEnemies[i];
+            float distance = (enemy.transform.position - player.transform.position).magnitude;
             if (distance > radius)
             {
                 Vector3 randomPoint = Random.insideUnitSphere * radius;
                 randomPoint += player.transform.position;
                 // Keeps the enemy's old height; the new spot is not checked against the ground.
-                randomPoint.y = o.transform.position.y;
+                randomPoint.y = enemy.transform.position.y;
 
-                o.transform.position = randomPoint;
+                enemy.transform.position = randomPoint;
             }
         }
     }

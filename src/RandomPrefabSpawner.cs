@@ -35,25 +35,25 @@ public class RandomPrefabSpawner : MonoBehaviour
                 // point while attempts remain.
                 if (hit.collider.gameObject.tag != "NoSpawn")
                 {
-                    GameObject prefab = Instantiate(prefabs[Random.Range(0, prefabs.Count)], hit.point, Quaternion.Euler(0, Random.Range(0f, 360f), 0));
-                    spawnedObjects.Add(prefab);
+                    GameObject spawnedObject = Instantiate(prefabs[Random.Range(0, prefabs.Count)], hit.point, Quaternion.Euler(0, Random.Range(0f, 360f), 0));
+                    spawnedObjects.Add(spawnedObject);
                 }
             }
         }
 
         for (int i = 0; i < spawnedObjects.Count; i++)
         {
-            GameObject o = spawnedObjects[i];
-            float distance = (o.transform.position - player.transform.position).magnitude;
+            GameObject spawnedObject = spawnedObjects[i];
+            float distance = (spawnedObject.transform.position - player.transform.position).magnitude;
             if (distance > radius)
             {
                 Vector3 randomPoint = Random.insideUnitSphere * radius;
                 randomPoint += player.transform.position;
                 // Relocated objects keep their previous height, not the height of the ground at
                 // the new spot.
-                randomPoint.y = o.transform.position.y;
+                randomPoint.y = spawnedObject.transform.position.y;
 
-                o.transform.position = randomPoint;
+                spawnedObject.transform.position = randomPoint;
             }
         }
     }
