@@ -88,9 +88,9 @@ public class EnemyTarget : MonoBehaviour, IDamageable
     /// </summary>
     public void ReleaseDecals()
     {
-        foreach (var x in GetComponentsInChildren<UnityEngine.Rendering.Universal.DecalProjector>())
+        foreach (var projector in GetComponentsInChildren<UnityEngine.Rendering.Universal.DecalProjector>())
         {
-            x.transform.SetParent(null, true);
+            projector.transform.SetParent(null, true);
         }
 
         OnDeath();

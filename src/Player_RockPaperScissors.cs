@@ -38,10 +38,10 @@ public class Player_RockPaperScissors : MonoBehaviour, IInputBinds
     void PickPaper(InputAction.CallbackContext x) => DoAPick(1);
     void PickScissors(InputAction.CallbackContext x) => DoAPick(2);
 
-    void DoAPick(int num)
+    void DoAPick(int pick)
     {
-        pickedNum = num;
-        anim.SetInteger("pick", num);
+        pickedNum = pick;
+        anim.SetInteger("pick", pick);
     }
 
     public void Continue_rps()
