@@ -6,18 +6,18 @@ public class Dragable : MonoBehaviour, IDragHandler
     public Canvas canvas;
     RectTransform rectTransform;
 
-    Vector2 defaultRectTransform;
+    Vector2 defaultAnchoredPosition;
 
     private void Start()
     {
         rectTransform = GetComponent<RectTransform>();
-        defaultRectTransform = rectTransform.anchoredPosition;
+        defaultAnchoredPosition = rectTransform.anchoredPosition;
     }
 
     private void OnDisable()
     {
         // Every time the panel is hidden, it snaps back to where it sat at Start.
-        rectTransform.anchoredPosition = defaultRectTransform;
+        rectTransform.anchoredPosition = defaultAnchoredPosition;
     }
 
     void IDragHandler.OnDrag(PointerEventData eventData)
