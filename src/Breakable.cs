@@ -46,19 +46,19 @@ public class Breakable : MonoBehaviour, IMagical, IDataPersistance
 
     private void ObjectBreak()
     {
-        string sound_name = "";
+        string sound_variant = "";
         // A max of 0 means no numbered variants, so the sound name is break_sound alone; otherwise
         // the range is inclusive, e.g. min 1 and max 3 gives 1, 2 or 3.
         if (max_sound_variant != 0)
         {
-            sound_name = Random.Range(min_sound_variant, max_sound_variant + 1).ToString(); 
+            sound_variant = Random.Range(min_sound_variant, max_sound_variant + 1).ToString(); 
         }
 
         break_objs.SetActive(false);
         contact_collider.enabled = false;
         MasterpieceSingletons.main.spawnObject.SpawnNoPoolParticle(break_particle, transform.position, new RaycastHit(), false);
-        MasterpieceSingletons.main.audioManager.Play3D(break_sound + sound_name, transform.position);
-        Debug.Log(break_sound + sound_name);
+        MasterpieceSingletons.main.audioManager.Play3D(break_sound + sound_variant, transform.position);
+        Debug.Log(break_sound + sound_variant);
     }
 
     //----------save---------

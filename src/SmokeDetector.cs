@@ -37,8 +37,8 @@ public class SmokeDetector : MonoBehaviour
             if (wallface && !done) 
             {
                 // Int range 1 to 3 excludes 3, so only variants 1 and 2 play.
-                int pitch = UnityEngine.Random.Range(1, 3);
-                MasterpieceSingletons.main.audioManager.Play3D("acho" + pitch.ToString(),transform.position);
+                int variant = UnityEngine.Random.Range(1, 3);
+                MasterpieceSingletons.main.audioManager.Play3D("acho" + variant.ToString(),transform.position);
                 sneezePart?.Play();
                 done = true;
             }
