@@ -65,10 +65,10 @@ public class Target : MonoBehaviour, IDamageable,IHoldable,IDataPersistance
 
     public void ImpactForce(Transform fpsCam, float force)
     {
-        Rigidbody r = this.GetComponent<Rigidbody>();
-        if (r!=null)
+        Rigidbody rb = this.GetComponent<Rigidbody>();
+        if (rb!=null)
         {
-            r.AddForce(fpsCam.forward*force,ForceMode.Impulse);
+            rb.AddForce(fpsCam.forward*force,ForceMode.Impulse);
         }
     }
 
