@@ -66,8 +66,7 @@ public class PicPuzzle : MonoBehaviour, IInteractable, IDataPersistance
         // Only a piece within one unit in that direction can be selected.
         if (Physics.Raycast(currentlySelected.transform.position, correctedAxis, out rayHit, 1f))
         {
-            Transform hitTransform = rayHit.transform;
-            PicPuzzlePiece picPPiece = hitTransform.GetComponent<PicPuzzlePiece>();
+            PicPuzzlePiece picPPiece = rayHit.transform.GetComponent<PicPuzzlePiece>();
             if (picPPiece != null)
             {
                 currentlySelected.Select(false);
