@@ -25,7 +25,7 @@ public class HoldObjects : MonoBehaviour, IInputBinds
 
     GameObject e;
     [SerializeField] PlayerLook movCam;
-    RaycastHit hittt;
+    RaycastHit crosshairHit;
     RaycastHit hat;
     Vector2 rotateInput;
     bool rotating;
@@ -48,35 +48,35 @@ public class HoldObjects : MonoBehaviour, IInputBinds
 
         if(heldObj == null) //NON-HELD OBJECTS
         {
-            if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hittt, armRange))
+            if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out crosshairHit, armRange))
             {
-                IHoldable holdable_bool = hittt.collider.gameObject.GetComponent<IHoldable>();
-                IInteractable interactable_bool = hittt.collider.gameObject.GetComponent<IInteractable>();
+                IHoldable holdable = crosshairHit.collider.gameObject.GetComponent<IHoldable>();
+                IInteractable interactable = crosshairHit.collider.gameObject.GetComponent<IInteractable>();
                 // For the crosshair, interactable wins over holdable. If something is interactable
                 // but Interactable() is false, the crosshair is left as it was on the previous
                 // frame.
-                if(interactable_bool != null)
+                if(interactable != null)
                 {
-                    if(interactable_bool.Interactable())
+                    if(interactable.Interactable())
                     {
                         MasterpieceSingletons.main.uIElements.ChangeCrosshairImage(UIElements.crosshair_type.CROSSHAIR_HAND);
                         MasterpieceSingletons.main.uIElements.crosshair.enabled = true;
                     }
                 }
-                else if(holdable_bool != null)
+                else if(holdable != null)
                 {
                     MasterpieceSingletons.main.uIElements.ChangeCrosshairImage(UIElements.crosshair_type.CROSSHAIR_HAND);
                     MasterpieceSingletons.main.uIElements.crosshair.enabled = true;
                 }
             }
-            else if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hittt, 50))
+            else if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out crosshairHit, 50))
             {
-                IMagical magical_bool = hittt.collider.gameObject.GetComponent<IMagical>();
-                if(magical_bool != null)
+                IMagical magical = crosshairHit.collider.gameObject.GetComponent<IMagical>();
+                if(magical != null)
                 {
                     MasterpieceSingletons.main.uIElements.ChangeCrosshairImage(UIElements.crosshair_type.CROSSHAIR_MAGIC);
                     MasterpieceSingletons.main.uIElements.crosshair.enabled = true;
-                    magical_bool.MagicHint();
+                    magical.MagicHint();
                 }
                 else
                 {
@@ -113,13 +113,13 @@ public class HoldObjects : MonoBehaviour, IInputBinds
 
         if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out RaycastHit hit, armRange))
         {
-            IHoldable holdable_bool = hit.collider.gameObject.GetComponent<IHoldable>();
-            IInteractable interactable_bool = hit.collider.gameObject.GetComponent<IInteractable>();
+            IHoldable holdable = hit.collider.gameObject.GetComponent<IHoldable>();
+            IInteractable interactable = hit.collider.gameObject.GetComponent<IInteractable>();
             // Here holdable wins over interactable, the reverse of the crosshair order. A plain
             // interactable is used without checking Interactable().
-            if(holdable_bool != null)
+            if(holdable != null)
             {
-                if(holdable_bool.isHoldable())
+                if(holdable.isHoldable())
                 {
                     // hit.transform is the attached Rigidbody's object when there is one, so a
                     // compound object is taken by its body rather than by the child collider.
@@ -127,14 +127,14 @@ public class HoldObjects : MonoBehaviour, IInputBinds
                     // Only an object with a Rigidbody is taken.
                     holdingObject = heldObj != null;
                 }
-                else if(!holdable_bool.isHoldable() && interactable_bool != null && interactable_bool.Interactable())
+                else if(!holdable.isHoldable() && interactable != null && interactable.Interactable())
                 {
-                    interactable_bool.Interact();
+                    interactable.Interact();
                 }
             }
-            else if(interactable_bool != null)
+            else if(interactable != null)
             {
-                interactable_bool.Interact();               
+                interactable.Interact();               
             }
         }
     }
