@@ -24,19 +24,19 @@ public class BumpImpact : MonoBehaviour
                 }
             }
           
-            other.TryGetComponent(out IDamageable damage);
-            if (damage != null)
+            other.TryGetComponent(out IDamageable damageable);
+            if (damageable != null)
             {
                 // Damage grows with speed, e.g. 10 units per second gives 25.
-                damage.Damage(rb.velocity.magnitude * 2.5f);
+                damageable.Damage(rb.velocity.magnitude * 2.5f);
             }
 
-            other.TryGetComponent(out Rigidbody hurb);
-            if (hurb != null)
+            other.TryGetComponent(out Rigidbody otherRb);
+            if (otherRb != null)
             {
                 // Direction is not normalised, so farther objects are pushed harder.
                 Vector3 direction = other.transform.position - transform.position;
-                hurb.AddForce(direction * rb.velocity.magnitude * 0.3f, ForceMode.Impulse);
+                otherRb.AddForce(direction * rb.velocity.magnitude * 0.3f, ForceMode.Impulse);
             }
         }
     }

@@ -3,16 +3,16 @@ using UnityEngine;
 public class DamageTrigger : MonoBehaviour
 {
     [SerializeField] float damage;
-    IDamageable Id;
+    IDamageable damageable;
 
     private void OnTriggerEnter(Collider other)
     {
         // Only an IDamageable on the entering collider's own GameObject is found; the fixed damage
         // applies once per entry.
-        Id = other.GetComponent<IDamageable>();
-        if (Id!=null)
+        damageable = other.GetComponent<IDamageable>();
+        if (damageable!=null)
         {
-            Id.Damage(damage);
+            damageable.Damage(damage);
         }
 
     }
