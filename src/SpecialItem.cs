@@ -31,7 +31,7 @@ public class SpecialItem : MonoBehaviour, IHoldable, IInteractable
         {
             // Random.Range with ints excludes the upper bound, so this picks sound variant 1, 2 or
             // 3.
-            int value = Random.Range(1, 4);
+            int variant = Random.Range(1, 4);
             if (door != null)
             {
                 // Picking the item up unlocks the linked door, so the door need not check the
@@ -40,7 +40,7 @@ public class SpecialItem : MonoBehaviour, IHoldable, IInteractable
             }
             
             MasterpieceSingletons.main.spawnObject.SpawnNoPoolParticle("coin_take", transform.position, new RaycastHit(), false);
-            MasterpieceSingletons.main.audioManager.Play("item_grab" + value);
+            MasterpieceSingletons.main.audioManager.Play("item_grab" + variant);
 
             //notification
             Notification notification = new Notification();
