@@ -271,9 +271,7 @@ public class Gun : MonoBehaviour, IInputBinds
 
     private void Flashlight_Sound()
     {
-        int r = UnityEngine.Random.Range(0, flashlight_sounds.Length);
-
-        flashlightSoundRoutine = StartCoroutine(Flashlight_sound_loop(r));
+        flashlightSoundRoutine = StartCoroutine(Flashlight_sound_loop(UnityEngine.Random.Range(0, flashlight_sounds.Length)));
     }
     #endregion
 

@@ -82,8 +82,7 @@ public class Inventory : MonoBehaviour, IDataPersistance
 
         Instantiate(item.prefab, MasterpieceSingletons.main.playerManager.noclipPoint.transform).transform.parent = null;
         items.Remove(item);
-        int i = UnityEngine.Random.Range(1, 3);
-        MasterpieceSingletons.main.audioManager.Play("item_drop"+i);
+        MasterpieceSingletons.main.audioManager.Play("item_drop"+UnityEngine.Random.Range(1, 3));
         Destroy(uiItem);
     }
     /// <summary>

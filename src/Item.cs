@@ -48,8 +48,7 @@ public class Item : MonoBehaviour, IInteractable, IDataPersistance
         }
 
         // Every pickup plays one of three grab sounds, 1 to 3.
-        int rand = UnityEngine.Random.Range(1, 4);
-        MasterpieceSingletons.main.audioManager.Play("item_grab"+rand);
+        MasterpieceSingletons.main.audioManager.Play("item_grab"+UnityEngine.Random.Range(1, 4));
 
         collected = true;
     }

@@ -135,16 +135,15 @@ public class Viewmodel : MonoBehaviour, IInputBinds
     void Shoot()
     {
         RaycastHit hit;
-        Transform fpsCamera = fpsCam;
         // The shot reaches 50 units from the camera. A hit IDamageable takes 25 damage and a force
         // between 12 and 20.
-        if (Physics.Raycast(fpsCamera.position, fpsCamera.transform.forward, out hit, 50))
+        if (Physics.Raycast(fpsCam.position, fpsCam.transform.forward, out hit, 50))
         {
             
             IDamageable dm = hit.transform.GetComponent<IDamageable>();
 
             dm?.Damage(25);
-            dm?.ImpactForce(fpsCamera, Random.Range(12f, 20f));
+            dm?.ImpactForce(fpsCam, Random.Range(12f, 20f));
 
             dm?.GunshotWound(hit, hit.transform);
 
