@@ -45,9 +45,9 @@ public class Inventory : MonoBehaviour, IDataPersistance
         MasterpieceSingletons.main.uIElements.coinsCount.text = coins.ToString();
         MasterpieceSingletons.main.uIElements.coinSpace.SetActive(coins > 0);
 
-        foreach (Transform itemm in itemContent)
+        foreach (Transform uiItem in itemContent)
         {
-            Destroy(itemm.gameObject);
+            Destroy(uiItem.gameObject);
         }
 
         foreach (var item in items)
