@@ -29,7 +29,7 @@ public class Gun : MonoBehaviour, IInputBinds
     [SerializeField] AudioClip[] flashlight_sounds;
 
     Vector2 scrollValue;
-    float hueIndex = 0f;
+    float hueOffset = 0f;
 
     private float timeSinceLastShot;
 
@@ -225,14 +225,14 @@ public class Gun : MonoBehaviour, IInputBinds
     private void ChangeFlashColor()
     {
         //one scroll = 120
-        hueIndex += scrollValue.y * 0.001f * 0.005f;
+        hueOffset += scrollValue.y * 0.001f * 0.005f;
 
         Color.RGBToHSV(flash_color, out float Hue, out float S, out float V);
-        Hue += hueIndex;
+        Hue += hueOffset;
         // Wraps hue into 0..1, as HSVToRGB expects, negative offsets included.
         Hue = Mathf.Repeat(Hue, 1);
 
-        // flash_color stays the base colour that hueIndex, the whole offset so far, shifts.
+        // flash_color stays the base colour that hueOffset, the whole offset so far, shifts.
         Color color = Color.HSVToRGB(Hue, S, V, false);
 
         foreach (var part in flash_parts)
