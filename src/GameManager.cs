@@ -186,7 +186,7 @@ public class GameManager : MonoBehaviour, IInputBinds, IDataPersistance
     {
         MasterpieceSingletons.main.playerManager.playerMovement.enabled = on;
         MasterpieceSingletons.main.playerManager.playerMovement.StopActions();
-        MasterpieceSingletons.main.playerManager.playerMovement.DisableJump(on);
+        MasterpieceSingletons.main.playerManager.playerMovement.EnableJump(on);
     }
     /// <summary>
     /// Negative amounts damage, positive ones heal, and health is capped at playerMaxHealth but not

@@ -63,7 +63,7 @@ public class PlayerMovementAdvanced : MonoBehaviour, IDataPersistance, IInputBin
 
     bool footstepsPlayed;
 
-    float airCooldown;
+    float airTime;
     bool fallPlayed;
 
     Animator anim;
@@ -126,20 +126,20 @@ public class PlayerMovementAdvanced : MonoBehaviour, IDataPersistance, IInputBin
             if (grounded)
             {
                 rb.drag = groundDrag;
-                // airCooldown counts seconds of the last time airborne, restarting at each landing.
+                // airTime counts seconds of the last time airborne, restarting at each landing.
                 // A landing after more than 1 second plays the fall sound once.
-                if (airCooldown > 1 && !fallPlayed)
+                if (airTime > 1 && !fallPlayed)
                 {
                     MasterpieceSingletons.main.audioManager.Play("fall");
                     fallPlayed = true;
                 }
-                airCooldown = 0;
+                airTime = 0;
             }
             else
             {
                 // No drag in the air, so horizontal momentum carries through jumps and falls.
                 rb.drag = 0;
-                airCooldown += Time.deltaTime;
+                airTime += Time.deltaTime;
                 fallPlayed = false;
             }
         }
@@ -377,7 +377,7 @@ public class PlayerMovementAdvanced : MonoBehaviour, IDataPersistance, IInputBin
         controlls = c;
     }
 
-    public void DisableJump(bool enable)
+    public void EnableJump(bool enable)
     {
         // true allows jumping; false blocks it until ResetJump runs.
         readyToJump = enable;
